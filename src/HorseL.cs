@@ -1,0 +1,251 @@
+using UnityEngine;
+
+public class HorseL : MonoBehaviour {
+
+	public TextAsset englishFont;
+	
+	public Material englishMaterial;
+	
+	public TextAsset universalFont;
+	
+	public Material universalMaterial;
+	
+	public TextAsset koreanFont;
+	
+	public Material koreanMaterial;
+	
+	public TextAsset japaneseFont;
+	
+	public Material japaneseMaterial;
+	
+	public TextAsset chineseFont;
+	
+	public Material chineseMaterial;
+	
+	public TextAsset russianFont;
+	
+	public Material russianMaterial;
+	
+	public UIButton normalButton;
+	public UIButton difficultButton;
+	public UIButton expertButton;
+	public UIButton returnButton;
+	public SpriteText loadingText;
+	
+	public UIButton pauseMainMenu;
+	
+	public UIButton resumeButton;
+	public UIButton restartButton;
+	public UIButton restartButtonPause;
+	
+	public UIButton completeMainMenu;
+	
+	public UIButton replayButton;
+	
+	public SpriteText highScoreText;
+	
+	public SpriteText scoreText;
+	
+	public SpriteText accuracyText;
+	
+	public SpriteText accuracyBonusText;
+	
+	public SpriteText gameCompleteText;
+	
+	private float myCharacterSize = 30;
+	
+	private float myYOffset;
+	
+	// Use this for initialization
+	void Start () {
+		var myValue = Application.systemLanguage.ToString();
+		
+		Debug.Log(myValue);
+		
+		switch(myValue) {
+			case "English":
+				ChooseEnglish();
+				break;
+			case "German":
+				ChooseGerman();
+				break;
+			case "Japanese":
+				ChooseJapanese();
+				break;
+			case "Korean":
+				ChooseKorean();
+				break;
+			case "Chinese":
+				ChooseChinese();
+				break;
+			case "Spanish":
+				ChooseSpanish();
+				break;
+			case "Italian":
+				ChooseItalian();
+				break;
+			case "French":
+				ChooseFrench();
+				break;
+			case "Portuguese":
+				ChoosePortuguese();
+				break;
+			case "Dutch":
+				ChooseDutch();
+				break;
+			case "Russian":
+				ChooseRussian();
+				break;
+			default:
+				ChooseEnglish();
+				break;
+		}
+		
+		SetLanguageAttributes(universalFont, universalMaterial);
+	}
+	
+	void ChooseDutch() {
+		Localisation.SetLanguage("Dutch");
+		
+		myCharacterSize = 20f;
+		myYOffset = -0.5f;
+	}
+	
+	void ChooseRussian() {
+		Localisation.SetLanguage("Russian");
+		
+		myCharacterSize = 20f;
+		myYOffset = -0.5f;	
+	}
+	
+	void ChooseSpanish() {
+		Localisation.SetLanguage("Spanish");
+		
+		myCharacterSize = 20f;
+		myYOffset = -0.5f;	
+	}
+	
+	void ChooseItalian() {
+		Localisation.SetLanguage("Italian");
+		
+		myCharacterSize = 20f;
+		myYOffset = -0.5f;	
+	}
+	
+	void ChooseFrench() {
+		Localisation.SetLanguage("French");
+		
+		myCharacterSize = 20f;
+		myYOffset = -0.5f;	
+	}
+	
+	void ChoosePortuguese() {
+		Localisation.SetLanguage("Portugese");
+	}
+	
+	void ChooseEnglish() {
+		Localisation.SetLanguage("English");
+		
+		myCharacterSize = 20f;
+		myYOffset = -0.5f;
+	}
+	
+	void ChooseJapanese() {
+		Localisation.SetLanguage("Japanese");
+		
+		myCharacterSize = 20f;
+		myYOffset = -2f;
+	}
+	
+	void ChooseKorean() {
+		Localisation.SetLanguage("Korean");
+		
+		myCharacterSize = 22f;
+		myYOffset = -2f;
+	}
+	
+	void ChooseGerman() {
+		Localisation.SetLanguage("German");
+		
+		myCharacterSize = 20f;
+		myYOffset = -0.5f;
+	}
+	
+	void ChooseChinese() {
+		Localisation.SetLanguage("ChineseSimplified");
+		
+		myCharacterSize = 20f;
+		myYOffset = -2f;
+	}
+	
+	void SetOffets(SpriteText text, float characterSize, float yOffset) {
+		text.SetCharacterSize(characterSize);
+		text.transform.Translate(new Vector3(0f, yOffset, 0f));
+		
+	}
+	
+	void SetLanguageAttributes(TextAsset font, Material fontMaterial) {
+		normalButton.spriteText.SetFont(font, fontMaterial);
+		SetOffets(normalButton.spriteText, myCharacterSize, myYOffset);
+		normalButton.Text = Localisation.GetString ("MENU_NORMAL");
+				
+		difficultButton.spriteText.SetFont(font, fontMaterial);
+		SetOffets(difficultButton.spriteText, myCharacterSize, myYOffset);
+		difficultButton.Text = Localisation.GetString ("MENU_DIFFICULT");
+		
+		expertButton.spriteText.SetFont(font, fontMaterial);
+		SetOffets(expertButton.spriteText, myCharacterSize, myYOffset);
+		expertButton.Text = Localisation.GetString ("MENU_EXPERT");
+		
+		returnButton.spriteText.SetFont(font, fontMaterial);
+		SetOffets(returnButton.spriteText, myCharacterSize, myYOffset);
+		returnButton.Text = Localisation.GetString ("MENU_RETURN");
+		
+		loadingText.SetFont(font, fontMaterial);
+		loadingText.Text = Localisation.GetString ("MENU_LOADING");
+		
+		pauseMainMenu.spriteText.SetFont(font, fontMaterial);
+		SetOffets(pauseMainMenu.spriteText, myCharacterSize, myYOffset);
+		pauseMainMenu.Text = Localisation.GetString ("MENU_MAINMENU");
+		
+		resumeButton.spriteText.SetFont(font, fontMaterial);
+		SetOffets(resumeButton.spriteText, myCharacterSize, myYOffset);
+		resumeButton.Text = Localisation.GetString ("MENU_RESUME");
+		
+		restartButton.spriteText.SetFont(font, fontMaterial);
+		SetOffets(restartButton.spriteText, myCharacterSize, myYOffset);
+		restartButton.Text =Localisation.GetString("MENU_RESTART");
+		
+		restartButtonPause.spriteText.SetFont(font, fontMaterial);
+		SetOffets(restartButtonPause.spriteText, myCharacterSize, myYOffset);
+		restartButtonPause.Text =Localisation.GetString("MENU_RESTART");
+		
+		completeMainMenu.spriteText.SetFont(font, fontMaterial);
+		SetOffets(completeMainMenu.spriteText, myCharacterSize, myYOffset);
+		completeMainMenu.Text = Localisation.GetString ("MENU_MAINMENU");
+		
+		replayButton.spriteText.SetFont(font, fontMaterial);
+		SetOffets(replayButton.spriteText, myCharacterSize, myYOffset);
+		replayButton.Text = Localisation.GetString ("MENU_REPLAY");
+		
+		highScoreText.SetFont(font, fontMaterial);
+		highScoreText.Text = Localisation.GetString ("GUI_HIGHSCORE");
+		
+		scoreText.SetFont(font, fontMaterial);
+		scoreText.Text = Localisation.GetString ("GUI_SCORE");
+		
+		accuracyText.SetFont(font, fontMaterial);
+		accuracyText.Text = Localisation.GetString ("GUI_ACCURACY");
+		
+		accuracyBonusText.SetFont(font, fontMaterial);
+		accuracyBonusText.Text = Localisation.GetString ("GUI_ACCURACY_BONUS");
+		
+		gameCompleteText.SetFont(font, fontMaterial);
+		gameCompleteText.Text = Localisation.GetString ("GUI_GAME_COMPLETE");	
+	}
+		
+	void Update () {
+	
+	}
+
+}
