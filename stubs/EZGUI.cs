@@ -32,20 +32,23 @@ public class UIButton : MonoBehaviour
     public bool hidden;
     EZInputDelegate inputDelegate;
 
-    void Awake()
+    void Awake() => Label();
+
+    /// <summary>The label, made if the scene gives none.</summary>
+    SpriteText Label()
     {
-        if (spriteText != null) return;
+        if (spriteText != null) return spriteText;
         var label = new GameObject(name + "Text");
         label.transform.parent = transform;
-        spriteText = label.AddComponent<SpriteText>();
+        return spriteText = label.AddComponent<SpriteText>();
     }
 
-    public string Text { get => spriteText.Text; set => spriteText.Text = value; }
+    public string Text { get => Label().Text; set => Label().Text = value; }
 
     public void Hide(bool hide)
     {
         hidden = hide;
-        spriteText.Hide(hide);
+        Label().Hide(hide);
     }
 
     public void AddInputDelegate(EZInputDelegate del) => inputDelegate += del;

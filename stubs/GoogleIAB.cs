@@ -12,7 +12,7 @@ public static class GoogleIAB
     public static event Action<string> purchaseSucceededEvent;
     public static event Action<string> purchaseFailedEvent;
 
-    static readonly HashSet<string> paid = new HashSet<string>();
+    static readonly List<string> paid = new List<string>();
     static readonly List<string> owned = new List<string>();
 
     /// <summary>For tests only: the store will take payment for this product.</summary>

@@ -106,6 +106,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
 
+        public T[] GetComponents<T>() where T : Component =>
+            components.FindAll(c => !c.destroyed && c is T).ConvertAll(c => (T)c).ToArray();
+
         public void SendMessage(string methodName) => Engine.SendMessage(this, methodName, null, false);
         public void SendMessage(string methodName, object value) => Engine.SendMessage(this, methodName, value, true);
 

@@ -1,0 +1,4 @@
+public static class Castle
+{
+    public static void Build() { }
+}

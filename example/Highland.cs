@@ -1,0 +1,4 @@
+public static class Highland
+{
+    public static void Build() { }
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Runs the game through the host in this process, as a fresh start each test: the scripts' and
+/// stand-ins' static state set back, PlayerPrefs in a file of the test's own, the output captured.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    static readonly List<(FieldInfo field, object value, object[] items)> initial = Snapshot();
+    readonly TextWriter console = Console.Out;
+    readonly StringWriter output = new StringWriter();
+    readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+
+    protected GameTest()
+    {
+        foreach ((FieldInfo field, object value, object[] items) in initial)
+        {
+            if (!field.IsInitOnly) field.SetValue(null, value);
+            if (value is IList list && !list.IsFixedSize) { list.Clear(); foreach (object o in items) list.Add(o); }
+            if (value is IDictionary map) { map.Clear(); foreach (DictionaryEntry e in items) map.Add(e.Key, e.Value); }
+        }
+        PlayerPrefs.path = prefs;
+        UnityEngine.Random.seed = 7;
+        Console.SetOut(output);
+    }
+
+    static List<(FieldInfo, object, object[])> Snapshot()
+    {
+        var fields = new List<(FieldInfo, object, object[])>();
+        foreach (Assembly a in new[] { typeof(GameManager).Assembly, typeof(Engine).Assembly, typeof(Host).Assembly })
+            foreach (Type t in a.GetTypes())
+                if (!t.ContainsGenericParameters)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                        if (!f.IsLiteral)
+                        {
+                            object v = f.GetValue(null);
+                            var items = new List<object>();
+                            if (v is IDictionary map) foreach (DictionaryEntry e in map) items.Add(e);
+                            else if (v is IList list) foreach (object o in list) items.Add(o);
+                            fields.Add((f, v, items.ToArray()));
+                        }
+        return fields;
+    }
+
+    /// <summary>Starts the host at a scene (after a restart, as the same device: PlayerPrefs stay)
+    /// and types the commands; returns what was printed.</summary>
+    protected string Start(int scene, params string[] commands)
+    {
+        int from = output.GetStringBuilder().Length;
+        Host.Start(scene);
+        Run(commands);
+        return output.ToString().Substring(from);
+    }
+
+    protected string Run(params string[] commands)
+    {
+        int from = output.GetStringBuilder().Length;
+        foreach (string c in commands) Host.Execute(c);
+        return output.ToString().Substring(from);
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Engine.Reset();
+        File.Delete(prefs);
+    }
+}
