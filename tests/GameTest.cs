@@ -6,8 +6,9 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// Runs the game through the host in this process, as a fresh start each test: the scripts' and
-/// stand-ins' static state set back, PlayerPrefs in a file of the test's own, the output captured.
+/// Runs the game through the host in this process, each start as a fresh process would: the
+/// scripts' and stand-ins' static state set back. PlayerPrefs are in a file of the test's own, kept
+/// from start to start within a test; the output is captured.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -18,6 +19,12 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        Reset();
+        Console.SetOut(output);
+    }
+
+    void Reset()
+    {
         foreach ((FieldInfo field, object value, object[] items) in initial)
         {
             if (!field.IsInitOnly) field.SetValue(null, value);
@@ -26,7 +33,6 @@ public abstract class GameTest : IDisposable
         }
         PlayerPrefs.path = prefs;
         UnityEngine.Random.seed = 7;
-        Console.SetOut(output);
     }
 
     static List<(FieldInfo, object, object[])> Snapshot()
@@ -52,10 +58,14 @@ public abstract class GameTest : IDisposable
     protected string Start(int scene, params string[] commands)
     {
         int from = output.GetStringBuilder().Length;
+        Engine.Reset();
+        Reset();
         Host.Start(scene);
         Run(commands);
         return output.ToString().Substring(from);
     }
+
+    protected string Output => output.ToString();
 
     protected string Run(params string[] commands)
     {

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class MenuTests : GameTest
@@ -15,5 +16,153 @@ public class MenuTests : GameTest
                                          "replayButton: Replay" })
             Assert.Contains("button " + label, shown);
         Assert.DoesNotContain("Exception", shown);
+    }
+
+    [Fact]
+    public void TheSoundToggleMutesAndTheChoiceLastsToTheNextStart()
+    {
+        string off = Start(0, "tap soundButton", "show");
+        Assert.Contains("audio soundPlayer: volume 0.00", off);
+        Assert.Contains("audio windAudio: volume 0.00", off);
+        Assert.Contains("audio CharacterAudioSource: volume 0.00", off);
+        Assert.Contains("Flurry: Sound Turned Off", off);
+        Assert.Equal(0, PlayerPrefs.GetInt("GameSound"));
+
+        string restarted = Start(0, "show");
+        Assert.Contains("toggle soundButton: Off", restarted);
+        Assert.Contains("toggle soundButtonPause: Off", restarted);
+        Assert.Contains("audio soundPlayer: volume 0.00", restarted);
+
+        string on = Run("tap soundButton", "wait 3.5", "show");
+        Assert.Contains("Flurry: Sound Turned On", on);
+        Assert.Contains("audio soundPlayer: volume 0.30", on);
+        Assert.Contains("audio CharacterAudioSource: volume 1.00", on);
+    }
+
+    [Theory]
+    [InlineData("tap pauseButton")]
+    [InlineData("key Escape")]
+    public void PauseHoldsTheGameAndResumeOrMainMenuLeavesIt(string pause)
+    {
+        Start(0, "tap normalButton", "press drawButton", "wait 0.5", "release drawButton", "wait 1");
+        string paused = Run(pause, "show");
+        Assert.Contains("panel: Pause", paused);
+        Assert.Contains("toggle soundButtonPause: On", paused);
+        Assert.Contains("AdMob: banner hidden", paused);
+        Assert.Contains("camera closeUpCamera", Run("wait 5", "show"));
+
+        string resumed = Run("tap resumeButton", "wait 3", "show");
+        Assert.Contains("panel: GameUI", resumed);
+        Assert.Contains("AdMob: banner shown", resumed);
+        Assert.Contains("camera firstPersonCamera", resumed);
+
+        string left = Run(pause, pause == "key Escape" ? pause : "tap pauseMainMenu", "show");
+        Assert.Contains("panel: MainMenu", left);
+        Assert.Contains("camera sceneCamera", left);
+        Assert.Contains("MultiNet: button shown", left);
+        Assert.Equal(GameManager.GameState.AtMainMenu, GameManager.State);
+    }
+
+    [Fact]
+    public void TheBackgroundStopsGameTime()
+    {
+        Start(0, "tap normalButton", "background");
+        Assert.Equal(0, Time.timeScale);
+        Run("foreground");
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
+    public void TheInstructionsOkStartsTheGameAndCountsItself()
+    {
+        string first = Start(0, "tap okButton", "show");
+        Assert.Contains("panel: GameUI", first);
+        Assert.Contains("text roundText: Round 1", first);
+        Assert.Equal(1, PlayerPrefs.GetInt("InstructionsShown"));
+        Run("tap okButton");
+        Assert.Equal(2, PlayerPrefs.GetInt("InstructionsShown"));
+    }
+
+    [Fact]
+    public void ReplayStartsTheSameLevelAndMainMenuShowsTheLeaderboardButton()
+    {
+        Start(0, "tap difficultButton");
+        Player player = (Player)UnityEngine.Object.FindObjectOfType(typeof(Player));
+        player.currentRound = 4;
+        player.RecordScore(7);
+        Assert.Equal(GameManager.GameState.AtGameComplete, GameManager.State);
+        string replayed = Run("tap replayButton", "show");
+        Assert.Equal(1, player.currentLevel);
+        Assert.Contains("text overlayScore: 0", replayed);
+        Assert.Contains("camera firstPersonCamera", replayed);
+        Assert.Contains("MultiNet: button shown", Run("tap completeMainMenu"));
+        Assert.Equal(GameManager.GameState.AtMainMenu, GameManager.State);
+    }
+
+    [Fact]
+    public void UnpaidTheNewModesShowTheLandingPanelAndTheStoreRefuses()
+    {
+        string shown = Start(0, "wait 0.1", "tap horseButton", "show");
+        Assert.Contains("panel: CastleHorseLanding", shown);
+        Assert.Contains("GoogleIAB: queryInventory highland_run_castle", shown);
+        string bought = Run("tap upgradeButtonCastle", "tap restorePurchasesButtonHorse", "tap castleButton", "show");
+        Assert.Contains("GoogleIAB: purchase failed", bought);
+        Assert.Contains("panel: CastleHorseLanding", bought);
+        Assert.Equal(0, Application.loadedLevel);
+        Assert.Equal(0, PlayerPrefs.GetInt("HighlandRun"));
+    }
+
+    [Fact]
+    public void APaidUpgradeUnlocksRestoresAndLoadsTheNewModesWithoutAds()
+    {
+        Start(0, "wait 0.1");
+        GoogleIAB.MarkPaidForTest("highland_run_castle");
+        string bought = Run("tap upgradeButtonHorse", "wait 0.1", "show");
+        Assert.Equal(1, PlayerPrefs.GetInt("HighlandRun"));
+        Assert.Contains("Flurry: Highland Run Purchased", bought);
+        Assert.Contains("panel: MainMenu", bought);
+        Assert.False(GameObject.Find("star").GetComponent<UIButton>().hidden);
+        Assert.Equal(Vector3.zero, GameObject.Find("scoreLocation").transform.localPosition);
+        Assert.Contains("Flurry: Purchases Restored", Run("tap restorePurchasesButtonCastle", "wait 0.1"));
+
+        string restarted = Start(0, "tap normalButton");
+        Assert.DoesNotContain("AdMob", restarted);
+        Assert.DoesNotContain("ChartBoost", restarted);
+        string loading = Run("tap castleButton");
+        Assert.Contains("Flurry: Castle Started", loading);
+        Assert.Equal(2, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void UnpaidAGameShowsTheBannerAndTheInterstitialAtItsEnd()
+    {
+        string launch = Start(0, "tap normalButton");
+        Assert.Contains("ChartBoost: init", launch);
+        Assert.Contains("AdMob: init", launch);
+        Assert.Contains("ChartBoost: interstitial cached GameEnd", launch);
+        Assert.Contains("AdMob: banner shown", launch);
+        string end = Run("tap pauseButton", "tap pauseMainMenu");
+        Assert.Contains("ChartBoost: interstitial shown GameEnd", end);
+        Assert.Contains("AdMob: banner hidden", end);
+    }
+
+    [Fact]
+    public void TheLeaderboardIsSetUpAtLaunchHiddenInGamesAndOpens()
+    {
+        Assert.Contains("MultiNet: set up, player signed in", Start(0));
+        Assert.Contains("MultiNet: button hidden", Run("tap expertButton"));
+        OnlineManager.OpenDashboard();
+        Assert.Contains("MultiNet: dashboard shown", Output);
+    }
+
+    [Fact]
+    public void TheLinksOpenTheirAddresses()
+    {
+        string opened = Start(0, "tap facebookButton", "tap twitterButton", "tap moreButton", "tap upgradeButton", "tap scoresButton");
+        Assert.Contains("OpenURL: http://www.facebook.com/examplestudio", opened);
+        Assert.Contains("OpenURL: http://www.twitter.com/examplestudio", opened);
+        Assert.Contains("OpenURL: market://search?q=pub:\"Example Developer\"", opened);
+        Assert.Contains("OpenURL: http://itunes.apple.com/us/app/example-app/id000000000?mt=8&ls=1", opened);
+        Assert.Contains("Flurry: Scores Checked", opened);
     }
 }
