@@ -74,7 +74,7 @@ public abstract class GameTest : IDisposable
         return output.ToString().Substring(from);
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         Console.SetOut(console);
         Engine.Reset();
