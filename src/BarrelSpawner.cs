@@ -40,9 +40,9 @@ public class BarrelSpawner : MonoBehaviour
                 PoolManager.Pools["Barrels"].Despawn(t);
             }
         }
-        // The list is cleared even for other sets' messages, so a spawner loses track of its own
-        // barrels after any DespawnBarrels broadcast.
-        activeBarrels.Clear();
+        // The list is cleared only for this set's message, so a spawner keeps track of its own
+        // barrels through other sets' DespawnBarrels broadcasts.
+        if (spawnSet == setToDespawn) activeBarrels.Clear();
     }
 
     public void OnSpawnBarrels(int setToSpawn)
