@@ -37,7 +37,7 @@ public class GUICastle : MonoBehaviour
         CastleGameManager.state = CastleGameManager.GameState.Playing;
         CastleCameraChanger.ChangeCamera(2);
 
-        CastleGameManager.difficulty = CastleGameManager.GameDifficulty.Normal;
+        CastleGameManager.difficulty = CastleGameManager.GameDifficulty.Difficult;
 
         Messenger<CastleGameManager.GameDifficulty>.Broadcast("GameDifficultySet", CastleGameManager.GameDifficulty.Difficult);
 
@@ -51,7 +51,7 @@ public class GUICastle : MonoBehaviour
         CastleGameManager.state = CastleGameManager.GameState.Playing;
         CastleCameraChanger.ChangeCamera(2);
 
-        CastleGameManager.difficulty = CastleGameManager.GameDifficulty.Normal;
+        CastleGameManager.difficulty = CastleGameManager.GameDifficulty.RobinHood;
 
         Messenger<CastleGameManager.GameDifficulty>.Broadcast("GameDifficultySet", CastleGameManager.GameDifficulty.RobinHood);
 
