@@ -19,17 +19,22 @@ public class LanguageTests : GameTest
     }
 
     [Theory]
-    [InlineData("de_DE.UTF-8", "Starten", 20f, -0.5f)]
-    [InlineData("ko_KR.UTF-8", "시작", 22f, -2f)]
-    [InlineData("pt_PT.UTF-8", "Iniciar", 30f, 0f)]
-    [InlineData("sv_SE.UTF-8", "Start", 20f, -0.5f)]
-    public void TheMenuIsInTheDevicesLanguageWithItsLabelStyle(string lang, string start, float size, float shift)
+    [InlineData("de_DE.UTF-8", "Starten", "Zurückkehren", 20f, -0.5f)]
+    [InlineData("ko_KR.UTF-8", "시작", "돌아가기", 22f, -2f)]
+    [InlineData("pt_PT.UTF-8", "Iniciar", "Retornar", 30f, 0f)]
+    [InlineData("sv_SE.UTF-8", "Start", "Return", 20f, -0.5f)]
+    public void TheTextsAreInTheDevicesLanguageWithItsLabelStyle(string lang, string start, string back, float size, float shift)
     {
-        string shown = StartIn(lang, "show");
-        Assert.Contains("button startButton: " + start, shown);
-        SpriteText label = GameObject.Find("startButton").GetComponent<UIButton>().spriteText;
-        Assert.Equal(size, label.characterSize);
-        Assert.Equal(shift, label.transform.localPosition.y, 4);
+        StartIn(lang);
+        foreach (int scene in new[] { 0, 1, 2 })
+        {
+            string shown = Run("load " + scene, "show");
+            string button = scene == 0 ? "startButton" : "returnButton";
+            Assert.Contains($"button {button}: {(scene == 0 ? start : back)}", shown);
+            SpriteText label = GameObject.Find(button).GetComponent<UIButton>().spriteText;
+            Assert.Equal(size, label.characterSize);
+            Assert.Equal(shift, label.transform.localPosition.y, 4);
+        }
     }
 
     [Fact]
