@@ -31,21 +31,9 @@ namespace PlayPhone.MultiNet
 
     public static class MNDirectButton
     {
-        public static bool shown;
-
         public static void InitWithLocation(int location) { }
-
-        public static void Show()
-        {
-            shown = true;
-            Console.WriteLine("MultiNet: button shown");
-        }
-
-        public static void Hide()
-        {
-            shown = false;
-            Console.WriteLine("MultiNet: button hidden");
-        }
+        public static void Show() => Console.WriteLine("MultiNet: button shown");
+        public static void Hide() => Console.WriteLine("MultiNet: button hidden");
     }
 
     public static class MNDirectPopup

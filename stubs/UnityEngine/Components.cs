@@ -56,18 +56,12 @@ namespace UnityEngine
     {
         public WrapMode wrapMode;
         public bool isPlaying;
-        public int timesPlayed;
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
         public AnimationState this[string clipName] =>
             states.TryGetValue(clipName, out AnimationState s) ? s : states[clipName] = new AnimationState();
 
-        public void Play()
-        {
-            isPlaying = true;
-            timesPlayed++;
-        }
-
+        public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
     }
 

@@ -49,7 +49,6 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.deltaTime = Time.frameTime * Time.timeScale;
-            Time.time += Time.deltaTime;
             foreach (Behaviour b in Running(false))
             {
                 b.started = true;

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public Vector3 velocity, angularVelocity;
         public bool isKinematic;
-        public float mass = 1f;
         internal Vector3 force, torque;
 
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
@@ -51,8 +50,7 @@ namespace UnityEngine
 
     public struct ContactPoint
     {
-        public Vector3 point;
-        public Collider thisCollider, otherCollider;
+        public Collider otherCollider;
     }
 
     public class Collision
@@ -73,8 +71,8 @@ namespace UnityEngine
             foreach (Component c in Engine.components.ToArray())
             {
                 if (!(c is Rigidbody body) || body.destroyed || !body.gameObject.activeInHierarchy) continue;
-                Vector3 acceleration = gravity + body.force / body.mass;
-                body.angularVelocity += body.torque / body.mass * dt;
+                Vector3 acceleration = gravity + body.force;
+                body.angularVelocity += body.torque * dt;
                 body.force = body.torque = Vector3.zero;
                 if (body.isKinematic) continue;
                 body.velocity += acceleration * dt;
@@ -127,17 +125,10 @@ namespace UnityEngine
                 move = rest - normal * Vector3.Dot(rest, normal);
                 if (Touch(own, hit))
                 {
-                    Vector3 point = body.transform.position;
-                    Engine.SendMessage(own.gameObject, "OnCollisionEnter", new Collision
-                    {
-                        collider = hit,
-                        contacts = new[] { new ContactPoint { point = point, thisCollider = own, otherCollider = hit } }
-                    }, true);
-                    Engine.SendMessage(hit.gameObject, "OnCollisionEnter", new Collision
-                    {
-                        collider = own,
-                        contacts = new[] { new ContactPoint { point = point, thisCollider = hit, otherCollider = own } }
-                    }, true);
+                    Engine.SendMessage(own.gameObject, "OnCollisionEnter",
+                        new Collision { collider = hit, contacts = new[] { new ContactPoint { otherCollider = hit } } }, true);
+                    Engine.SendMessage(hit.gameObject, "OnCollisionEnter",
+                        new Collision { collider = own, contacts = new[] { new ContactPoint { otherCollider = own } } }, true);
                 }
                 // A body that its collision made kinematic or moved elsewhere stops here.
                 if (body.destroyed || body.isKinematic || !body.gameObject.activeInHierarchy) return;

@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float frameTime = 1f / 60f;
         public static float deltaTime;
         public static float timeScale = 1f;
-        public static float time;
     }
 
     public static class Random
@@ -26,7 +25,7 @@ namespace UnityEngine
         public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
     public struct Touch
     {
