@@ -34,11 +34,12 @@ namespace UnityEngine
         /// <summary>Destroys the scene's objects but the kept ones, runs the level's builder, then every Awake.</summary>
         public static void Load(int level)
         {
+            if (!Application.builders.TryGetValue(level, out Action build)) throw new ArgumentException("no scene " + level);
             foreach (GameObject g in Objects)
                 if (g.transform.parent == null && !g.keep) DestroyNow(g);
             Application.loadedLevel = level;
             building = true;
-            try { Application.builders[level](); }
+            try { build(); }
             finally { building = false; }
             foreach (Component c in components.ToArray())
                 if (!c.destroyed && c.gameObject.activeInHierarchy) Awake(c);

@@ -2,9 +2,7 @@
 // Behaviour and MonoBehaviour. Nothing is drawn; the objects keep their state so a script's effect
 // can be read. Engine (Engine.cs) runs their lifecycle.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -31,13 +29,13 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            GameObject copy = Engine.Copy(RootOf(original), out var map);
+            Engine.Copy(RootOf(original), out var map);
             return map[original];
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject copy = Engine.Copy(RootOf(original), out var map, position, rotation);
+            Engine.Copy(RootOf(original), out var map, position, rotation);
             return map[original];
         }
 
