@@ -67,6 +67,11 @@ public static class Host
         {
             Console.WriteLine("could not do: " + line + " (" + e.Message + ")");
         }
+        catch (Exception e)
+        {
+            // A script's throw while handling the input is logged, and play goes on, as in the engine.
+            Console.WriteLine($"Exception in {line}: {e.GetType().Name}: {e.Message}");
+        }
     }
 
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
