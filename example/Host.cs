@@ -1,5 +1,5 @@
 // The host: it does the engine's part for the game's scripts. It registers one builder per scene,
-// loads a scene, then reads the player's commands from standard input, one a line (README.md).
+// loads scene 0, then reads the player's commands from standard input, one a line (README.md).
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -9,63 +9,53 @@ public static class Host
 {
     public static int Main(string[] args)
     {
-        Start(args.Length > 0 ? int.Parse(args[0]) : 0);
+        Start();
         string line;
         while ((line = Console.ReadLine()) != null) Execute(line);
         return 0;
     }
 
-    /// <summary>Empties the engine, registers the scene builders, loads the scene and runs its first frame.</summary>
-    public static void Start(int scene)
+    /// <summary>Empties the engine, registers the scene builders, loads scene 0 and runs its first
+    /// frame. Scenes 1 and 2 are reached only through the game's own LoadLevel calls.</summary>
+    public static void Start()
     {
         Engine.Reset();
         Application.AddLevel(0, Village.Build);
         Application.AddLevel(1, Highland.Build);
         Application.AddLevel(2, Castle.Build);
-        Load(scene);
+        Engine.Load(0);
+        Frame();
     }
 
-    static void Load(int scene)
+    /// <summary>One frame; when a script loaded a scene in it, the new scene's first frame too, as
+    /// the engine runs it before the player's next touch.</summary>
+    static void Frame()
     {
-        Engine.Load(scene);
-        Engine.Frame();
+        if (Engine.Frame()) Engine.Frame();
     }
 
     public static void Execute(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
+        Action command;
         try
         {
-            switch (words[0])
-            {
-                case "load": Load(int.Parse(words[1])); break;
-                case "tap": Touch(words[1], POINTER_INFO.INPUT_EVENT.PRESS, POINTER_INFO.INPUT_EVENT.TAP); break;
-                case "press": Touch(words[1], POINTER_INFO.INPUT_EVENT.PRESS); break;
-                case "release": Touch(words[1], POINTER_INFO.INPUT_EVENT.TAP); break;
-                case "drag":
-                    Input.Drag(Number(words[1]), Number(words[2]));
-                    Engine.Frame();
-                    break;
-                case "key":
-                    Input.ReleaseKey(Enum.Parse<KeyCode>(words[1]));
-                    Engine.Frame();
-                    break;
-                case "wait":
-                    for (int i = (int)Math.Round(Number(words[1]) / Time.frameTime); i > 0; i--) Engine.Frame();
-                    break;
-                case "background":
-                case "foreground":
-                    Engine.SendToAll("OnApplicationPause", words[0] == "background");
-                    Engine.Frame();
-                    break;
-                case "show": Show(); break;
-                default: Console.WriteLine("could not do: " + line + " (unknown command)"); break;
-            }
+            command = Parse(words);
         }
         catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
         {
             Console.WriteLine("could not do: " + line + " (" + e.Message + ")");
+            return;
+        }
+        if (command == null)
+        {
+            Console.WriteLine("could not do: " + line + " (unknown command)");
+            return;
+        }
+        try
+        {
+            command();
         }
         catch (Exception e)
         {
@@ -74,9 +64,35 @@ public static class Host
         }
     }
 
+    /// <summary>The command a line's words make; a malformed one throws here, before anything runs.</summary>
+    static Action Parse(string[] words)
+    {
+        switch (words[0])
+        {
+            case "tap": return Touch(words[1], POINTER_INFO.INPUT_EVENT.PRESS, POINTER_INFO.INPUT_EVENT.TAP);
+            case "press": return Touch(words[1], POINTER_INFO.INPUT_EVENT.PRESS);
+            case "release": return Touch(words[1], POINTER_INFO.INPUT_EVENT.TAP);
+            case "drag":
+                float dx = Number(words[1]), dy = Number(words[2]);
+                return () => { Input.Drag(dx, dy); Frame(); };
+            case "key":
+                KeyCode key = Enum.Parse<KeyCode>(words[1]);
+                return () => { Input.ReleaseKey(key); Frame(); };
+            case "wait":
+                int frames = (int)Math.Round(Number(words[1]) / Time.frameTime);
+                return () => { for (int i = frames; i > 0; i--) Frame(); };
+            case "background":
+            case "foreground":
+                bool paused = words[0] == "background";
+                return () => { Engine.SendToAll("OnApplicationPause", paused); Frame(); };
+            case "show": return Show;
+            default: return null;
+        }
+    }
+
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
-    static void Touch(string name, params POINTER_INFO.INPUT_EVENT[] events)
+    static Action Touch(string name, params POINTER_INFO.INPUT_EVENT[] events) => () =>
     {
         GameObject target = GameObject.Find(name);
         UIButton button = target == null ? null : target.GetComponent<UIButton>();
@@ -87,9 +103,9 @@ public static class Host
         else
         {
             foreach (POINTER_INFO.INPUT_EVENT e in events) button.OnInput(e);
-            Engine.Frame();
+            Frame();
         }
-    }
+    };
 
     /// <summary>Prints the panel shown, the cameras on, the sounds, and each text not hidden.</summary>
     static void Show()

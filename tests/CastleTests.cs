@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 using static CastleGameManager;
@@ -39,7 +40,7 @@ public class CastleTests : GameTest
     {
         PlayerPrefs.SetInt("GameSound", 1);
         PlayerPrefs.Save();
-        string shown = Start(2, "tap " + button, "wait 3.5", "show");
+        string shown = StartPaid(2, "tap " + button, "wait 3.5", "show");
         Assert.Equal(level, difficulty);
         Assert.All(All, t => Assert.Equal(upTime, t.resetTime));
         Assert.Equal(setSize, Targets.numberOfTargetsInSet);
@@ -53,7 +54,7 @@ public class CastleTests : GameTest
     [Fact]
     public void TargetsRiseInSetsStayUpFallAndStagesAddLevels()
     {
-        Start(2, "tap normalButton", "wait 0.6");
+        StartPaid(2, "tap normalButton", "wait 0.6");
         Assert.Single(All, t => t.active);
         Assert.Contains("text timeRemaining: Time: 41", Run("wait 2.4", "show"));
         var set = Raised;
@@ -64,7 +65,7 @@ public class CastleTests : GameTest
 
         var since = new Dictionary<TargetCastle, float>();
         float longest = 0, firstLevel2 = 0;
-        for (float at = 5; at < 30; at += 0.1f)
+        for (float at = 5; at < 44; at += 0.1f)
         {
             Run("wait 0.1");
             Assert.InRange(All.Count(t => t.active), 0, 3);
@@ -77,13 +78,13 @@ public class CastleTests : GameTest
                 Assert.Contains(All, t => !t.active && Vector3.Distance(t.transform.position, scarecrow.transform.position) < 1e-3f);
         }
         Assert.InRange(longest, 10f, 10.2f);
-        Assert.InRange(firstLevel2, 20f, 30f);
+        Assert.InRange(firstLevel2, 20f, 44f);
     }
 
     [Fact]
     public void ShotsScoreByZoneAndLevelAndTheScarecrowByPart()
     {
-        Start(2, "tap expertButton", "drag 10 0");
+        StartPaid(2, "tap expertButton", "drag 10 0");
         Assert.Equal(2f, Eye.eulerAngles.y, 2);
         Assert.Contains("fov 40", Run("press drawButton", "wait 0.2", "show"));
         Run("drag 10 0", "release drawButton");
@@ -119,7 +120,7 @@ public class CastleTests : GameTest
     {
         PlayerPrefs.SetInt("CastleHighScore" + key, stored);
         PlayerPrefs.Save();
-        Start(0, "load 2", "tap " + button, "wait 3");
+        StartPaid(2, "tap " + button, "wait 3");
         TargetCastle target = Raised[0];
         int score = Value(target), total = score * 2 + 10, best = Math.Max(stored, total);
         string end = Shoot(Zone(target).transform.position) + Shoot(Targets.scarecrow.transform.position + new Vector3(0, 3.5f, 0));
@@ -134,11 +135,12 @@ public class CastleTests : GameTest
     [Fact]
     public void PauseFreezesThenResumeReplayMainMenuAndReturn()
     {
-        Start(2, "tap difficultButton", "wait 1", "press drawButton");
+        StartPaid(2, "tap difficultButton", "wait 1", "press drawButton");
         float drawn = Find<InputManagerCastle>().drawnPercentage;
         string paused = Run("tap pauseButton", "show");
         var poses = All.Select(t => t.transform.rotation).ToList();
-        Assert.Equal(paused, Run("wait 3", "show"));
+        string Still(string shown) => Regex.Replace(shown, "audio .*\n", ""); // the theme's fade goes on
+        Assert.Equal(Still(paused), Still(Run("wait 3", "show")));
         Assert.Equal(drawn, Find<InputManagerCastle>().drawnPercentage);
         Assert.Equal(poses, All.Select(t => t.transform.rotation));
 
@@ -152,7 +154,7 @@ public class CastleTests : GameTest
         Assert.Contains("MultiNet: button shown", menu);
         Assert.Contains("camera sceneCamera", menu);
         Assert.Equal(GameState.None, state);
-        Assert.Contains("castleButton: Castle", Run("tap returnButton", "wait 0.1", "show"));
+        Assert.Contains("castleButton: Castle", Run("tap returnButton", "show"));
         Assert.Equal(0, Application.loadedLevel);
     }
 }

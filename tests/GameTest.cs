@@ -53,16 +53,25 @@ public abstract class GameTest : IDisposable
         return fields;
     }
 
-    /// <summary>Starts the host at a scene (after a restart, as the same device: PlayerPrefs stay)
+    /// <summary>Starts the host at the menu (after a restart, as the same device: PlayerPrefs stay)
     /// and types the commands; returns what was printed.</summary>
-    protected string Start(int scene, params string[] commands)
+    protected string Start(params string[] commands)
     {
         int from = output.GetStringBuilder().Length;
         Engine.Reset();
         Reset();
-        Host.Start(scene);
+        Host.Start();
         Run(commands);
         return output.ToString().Substring(from);
+    }
+
+    /// <summary>Starts at the menu, pays for the upgrade with the test's own call, opens Highland Run
+    /// (1) or Castle (2) through the game's own check, then types the commands.</summary>
+    protected string StartPaid(int scene, params string[] commands)
+    {
+        string printed = Start("wait 0.1");
+        GoogleIAB.MarkPaidForTest("highland_run_castle");
+        return printed + Run("tap upgradeButtonHorse", "wait 0.1", scene == 1 ? "tap horseButton" : "tap castleButton") + Run(commands);
     }
 
     protected string Output => output.ToString();

@@ -17,7 +17,7 @@ public class HighlandTests : GameTest
     [InlineData("expertButton", 30f)]
     public void ARunStartsAtEachDifficultyAfterTheCountdown(string button, float speed)
     {
-        string counting = Start(1, "tap " + button, "wait 1", "show");
+        string counting = StartPaid(1, "tap " + button, "wait 1", "show");
         Assert.Contains("text countText: 1", counting);
         Assert.Contains("camera mainCamera at (0.00, 2.00, 0.00)", counting);
         Assert.Contains("audio ambientSource: volume 0.00", counting);
@@ -38,7 +38,7 @@ public class HighlandTests : GameTest
     [Fact]
     public void TheWaypointsSpawnRollTipLaunchAndDespawnTheBarrels()
     {
-        Start(1, "tap normalButton", "wait 4");
+        StartPaid(1, "tap normalButton", "wait 4");
         Assert.Equal(3, Active<Barrel>().Count);
         Transform tilted = Active<Barrel>().Find(b => b.transform.eulerAngles.x > 20).transform;
         float z = tilted.position.z;
@@ -65,7 +65,7 @@ public class HighlandTests : GameTest
     [Fact]
     public void AnArrowThatStrikesABarrelScoresItsDistanceAndItsBonus()
     {
-        Start(1, "tap normalButton", "wait 3.1", "press drawButton", "release drawButton");
+        StartPaid(1, "tap normalButton", "wait 3.1", "press drawButton", "release drawButton");
         Assert.Equal(0, RidingPlayer.arrowsFired);
 
         string hit = Run(Shot) + Run("wait 1", "show");
@@ -101,7 +101,7 @@ public class HighlandTests : GameTest
     {
         if (stored > 0) PlayerPrefs.SetInt("RidingHighScore" + key, stored);
         PlayerPrefs.Save();
-        string printed = Start(0, "load 1", "tap " + button, "wait 3.1");
+        string printed = StartPaid(1, "tap " + button, "wait 3.1");
         printed += Run(Shot) + Run("wait 1", "drag 300 0") + Run(Shot);
         int score = RidingPlayer.score;
         printed += Run("wait 25", "show");
@@ -121,7 +121,7 @@ public class HighlandTests : GameTest
     [Fact]
     public void PauseResumeRestartMainMenuAndReturn()
     {
-        Start(1, "tap normalButton", "wait 5");
+        StartPaid(1, "tap normalButton", "wait 5");
         float z = Rider.position.z;
         string paused = Run("tap pauseButton", "wait 1", "show");
         Assert.Equal(z, Rider.position.z, 1);
@@ -145,6 +145,7 @@ public class HighlandTests : GameTest
         Assert.DoesNotContain("camera mainCamera", menu);
         Assert.Equal(0, Rider.position.z);
 
-        Assert.Contains("panel: MainMenu", Run("tap returnButton", "wait 0.1", "show"));
+        Assert.Contains("panel: MainMenu", Run("tap returnButton", "show"));
+        Assert.Contains("text roundText: Round 1", Run("tap normalButton", "show"));
     }
 }

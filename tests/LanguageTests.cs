@@ -9,7 +9,7 @@ public class LanguageTests : GameTest
     string StartIn(string lang, params string[] commands)
     {
         Environment.SetEnvironmentVariable("LANG", lang);
-        return Start(0, commands);
+        return Start(commands);
     }
 
     public override void Dispose()
@@ -25,10 +25,10 @@ public class LanguageTests : GameTest
     [InlineData("sv_SE.UTF-8", "Start", "Return", 20f, -0.5f)]
     public void TheTextsAreInTheDevicesLanguageWithItsLabelStyle(string lang, string start, string back, float size, float shift)
     {
-        StartIn(lang);
+        Environment.SetEnvironmentVariable("LANG", lang);
         foreach (int scene in new[] { 0, 1, 2 })
         {
-            string shown = Run("load " + scene, "show");
+            string shown = scene == 0 ? Start("show") : StartPaid(scene, "show");
             string button = scene == 0 ? "startButton" : "returnButton";
             Assert.Contains($"button {button}: {(scene == 0 ? start : back)}", shown);
             SpriteText label = GameObject.Find(button).GetComponent<UIButton>().spriteText;

@@ -6,7 +6,7 @@ public class MenuTests : GameTest
     [Fact]
     public void StartsAtTheMainMenuWithTheThemeAndEnglishTexts()
     {
-        string shown = Start(0, "show");
+        string shown = Start("show");
         Assert.Contains("panel: MainMenu", shown);
         Assert.Contains("audio soundPlayer: volume 0.30, last one-shot Theme", shown);
         Assert.Matches("camera sceneCamera at", shown);
@@ -21,14 +21,14 @@ public class MenuTests : GameTest
     [Fact]
     public void TheSoundToggleMutesAndTheChoiceLastsToTheNextStart()
     {
-        string off = Start(0, "tap soundButton", "show");
+        string off = Start("tap soundButton", "show");
         Assert.Contains("audio soundPlayer: volume 0.00", off);
         Assert.Contains("audio windAudio: volume 0.00", off);
         Assert.Contains("audio CharacterAudioSource: volume 0.00", off);
         Assert.Contains("Flurry: Sound Turned Off", off);
         Assert.Equal(0, PlayerPrefs.GetInt("GameSound"));
 
-        string restarted = Start(0, "show");
+        string restarted = Start("show");
         Assert.Contains("toggle soundButton: Off", restarted);
         Assert.Contains("toggle soundButtonPause: Off", restarted);
         Assert.Contains("audio soundPlayer: volume 0.00", restarted);
@@ -44,7 +44,7 @@ public class MenuTests : GameTest
     [InlineData("key Escape")]
     public void PauseHoldsTheGameAndResumeOrMainMenuLeavesIt(string pause)
     {
-        Start(0, "tap normalButton", "press drawButton", "wait 0.5", "release drawButton", "wait 1");
+        Start("tap normalButton", "press drawButton", "wait 0.5", "release drawButton", "wait 1");
         string paused = Run(pause, "show");
         Assert.Contains("panel: Pause", paused);
         Assert.Contains("toggle soundButtonPause: On", paused);
@@ -66,7 +66,7 @@ public class MenuTests : GameTest
     [Fact]
     public void TheBackgroundStopsGameTime()
     {
-        Start(0, "tap normalButton", "background");
+        Start("tap normalButton", "background");
         Assert.Equal(0, Time.timeScale);
         Run("foreground");
         Assert.Equal(1, Time.timeScale);
@@ -75,7 +75,7 @@ public class MenuTests : GameTest
     [Fact]
     public void TheInstructionsOkStartsTheGameAndCountsItself()
     {
-        string first = Start(0, "tap okButton", "show");
+        string first = Start("tap okButton", "show");
         Assert.Contains("panel: GameUI", first);
         Assert.Contains("text roundText: Round 1", first);
         Assert.Equal(1, PlayerPrefs.GetInt("InstructionsShown"));
@@ -86,7 +86,7 @@ public class MenuTests : GameTest
     [Fact]
     public void ReplayStartsTheSameLevelAndMainMenuShowsTheLeaderboardButton()
     {
-        Start(0, "tap difficultButton");
+        Start("tap difficultButton");
         Player player = (Player)UnityEngine.Object.FindObjectOfType(typeof(Player));
         player.currentRound = 4;
         player.RecordScore(7);
@@ -102,7 +102,7 @@ public class MenuTests : GameTest
     [Fact]
     public void UnpaidTheNewModesShowTheLandingPanelAndTheStoreRefuses()
     {
-        string shown = Start(0, "wait 0.1", "tap horseButton", "show");
+        string shown = Start("wait 0.1", "tap horseButton", "show");
         Assert.Contains("panel: CastleHorseLanding", shown);
         Assert.Contains("GoogleIAB: queryInventory highland_run_castle", shown);
         string bought = Run("tap upgradeButtonCastle", "tap restorePurchasesButtonHorse", "tap castleButton", "show");
@@ -115,7 +115,7 @@ public class MenuTests : GameTest
     [Fact]
     public void APaidUpgradeUnlocksRestoresAndLoadsTheNewModesWithoutAds()
     {
-        Start(0, "wait 0.1");
+        Start("wait 0.1");
         GoogleIAB.MarkPaidForTest("highland_run_castle");
         string bought = Run("tap upgradeButtonHorse", "wait 0.1", "show");
         Assert.Equal(1, PlayerPrefs.GetInt("HighlandRun"));
@@ -125,7 +125,7 @@ public class MenuTests : GameTest
         Assert.Equal(Vector3.zero, GameObject.Find("scoreLocation").transform.localPosition);
         Assert.Contains("Flurry: Purchases Restored", Run("tap restorePurchasesButtonCastle", "wait 0.1"));
 
-        string restarted = Start(0, "tap normalButton");
+        string restarted = Start("tap normalButton");
         Assert.DoesNotContain("AdMob", restarted);
         Assert.DoesNotContain("ChartBoost", restarted);
         string loading = Run("tap castleButton");
@@ -136,7 +136,7 @@ public class MenuTests : GameTest
     [Fact]
     public void UnpaidAGameShowsTheBannerAndTheInterstitialAtItsEnd()
     {
-        string launch = Start(0, "tap normalButton");
+        string launch = Start("tap normalButton");
         Assert.Contains("ChartBoost: init", launch);
         Assert.Contains("AdMob: init", launch);
         Assert.Contains("ChartBoost: interstitial cached GameEnd", launch);
@@ -149,7 +149,7 @@ public class MenuTests : GameTest
     [Fact]
     public void TheLeaderboardIsSetUpAtLaunchHiddenInGamesAndOpens()
     {
-        Assert.Contains("MultiNet: set up, player signed in", Start(0));
+        Assert.Contains("MultiNet: set up, player signed in", Start());
         Assert.Contains("MultiNet: button hidden", Run("tap expertButton"));
         OnlineManager.OpenDashboard();
         Assert.Contains("MultiNet: dashboard shown", Output);
@@ -158,7 +158,7 @@ public class MenuTests : GameTest
     [Fact]
     public void TheLinksOpenTheirAddresses()
     {
-        string opened = Start(0, "tap facebookButton", "tap twitterButton", "tap moreButton", "tap upgradeButton", "tap scoresButton");
+        string opened = Start("tap facebookButton", "tap twitterButton", "tap moreButton", "tap upgradeButton", "tap scoresButton");
         Assert.Contains("OpenURL: http://www.facebook.com/examplestudio", opened);
         Assert.Contains("OpenURL: http://www.twitter.com/examplestudio", opened);
         Assert.Contains("OpenURL: market://search?q=pub:\"Example Developer\"", opened);

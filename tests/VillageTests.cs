@@ -30,7 +30,7 @@ public class VillageTests : GameTest
     [InlineData("expertButton", 2, 4f)]
     public void AGameStartsAtEachDifficulty(string button, int level, float maxWind)
     {
-        string shown = Start(0, "tap " + button, "wait 3.5", "show");
+        string shown = Start("tap " + button, "wait 3.5", "show");
         Assert.Equal(level, Player.currentLevel);
         Assert.Equal(Player.levels[level].spawnLocations[0].location.position.z, Player.transform.position.z);
         Assert.Equal(GameObject.Find("ArrowSpawn").transform.position.z, Nocked.transform.position.z, 3);
@@ -45,7 +45,7 @@ public class VillageTests : GameTest
     [Fact]
     public void DragAimsAndTheDrawButtonDrawsFiresOrCancels()
     {
-        Start(0, "tap normalButton");
+        Start("tap normalButton");
         float yaw = FirstPerson.transform.eulerAngles.y;
         Run("drag 10 0");
         Assert.Equal(yaw + 2f, FirstPerson.transform.eulerAngles.y, 2);
@@ -66,7 +66,7 @@ public class VillageTests : GameTest
     [Fact]
     public void AShortDrawCancelsAndKeepsTheArrow()
     {
-        Start(0, "tap normalButton");
+        Start("tap normalButton");
         Arrow arrow = Nocked;
         Run("press drawButton");
         Assert.True(FirstPerson.fieldOfView < 60);
@@ -81,7 +81,7 @@ public class VillageTests : GameTest
     [Fact]
     public void TheRingOfTheTipIsTheScoreAndABoundaryCatchIsAMiss()
     {
-        Start(0, "tap normalButton");
+        Start("tap normalButton");
         string flight = Run(Shot) + Run("wait 0.3", "show");
         Assert.Contains("camera dynamicCamera", flight);
         string landed = Run("wait 0.6", "show");
@@ -99,7 +99,7 @@ public class VillageTests : GameTest
     [Fact]
     public void EachRoundMovesThePlayerTurnsTheTargetAndChangesTheWind()
     {
-        Start(0, "tap normalButton");
+        Start("tap normalButton");
         var wind = (WindManager)UnityEngine.Object.FindObjectOfType(typeof(WindManager));
         float firstWind = wind.velocity.x;
         string shown = PlayRounds(1) + Run("show");
@@ -113,7 +113,7 @@ public class VillageTests : GameTest
     [Fact]
     public void TheApplesHitInTheBonusRoundScoresTen()
     {
-        Start(0, "tap normalButton");
+        Start("tap normalButton");
         PlayRounds(4);
         Assert.Contains("text roundText: Bonus Round", Run("show"));
         Assert.Equal(GameObject.Find("CharacterSpawn").transform.position, GameObject.Find("arrowNPC").transform.position);
@@ -126,7 +126,7 @@ public class VillageTests : GameTest
     [Fact]
     public void HittingTheCharacterMakesARagdollAndScoresNothing()
     {
-        Start(0, "tap normalButton");
+        Start("tap normalButton");
         PlayRounds(4);
         int before = Player.GameScore;
         Run("drag 0 -10");
@@ -142,7 +142,7 @@ public class VillageTests : GameTest
     [Fact]
     public void NoHitInTimeInTheBonusRoundIsAMiss()
     {
-        Start(0, "tap normalButton");
+        Start("tap normalButton");
         PlayRounds(4);
         int before = Player.GameScore;
         Run("drag 0 440");
@@ -158,7 +158,7 @@ public class VillageTests : GameTest
     {
         if (stored > 0) PlayerPrefs.SetInt("VillageHighScore" + (level + 1), stored);
         PlayerPrefs.Save();
-        string printed = Start(0, "tap " + button);
+        string printed = Start("tap " + button);
         printed += PlayRounds(5) + Run("wait 1", "show");
         int best = Math.Max(stored, Player.GameScore);
         Assert.Contains("text finalScoreText: Score: " + Player.GameScore, printed);

@@ -46,8 +46,8 @@ namespace UnityEngine
         }
 
         /// <summary>One frame: Start, FixedUpdate and the physics step, Update, LateUpdate, the
-        /// frame's Destroy calls and a pending LoadLevel.</summary>
-        public static void Frame()
+        /// frame's Destroy calls and a pending LoadLevel; true when it loaded a scene.</summary>
+        public static bool Frame()
         {
             Time.deltaTime = Time.frameTime * Time.timeScale;
             foreach (Behaviour b in Running(false))
@@ -76,7 +76,9 @@ namespace UnityEngine
                 int level = Application.pendingLevel;
                 Application.pendingLevel = -1;
                 Load(level);
+                return true;
             }
+            return false;
         }
 
         /// <summary>Runs an outside service's answer in the next frame.</summary>
