@@ -41,7 +41,14 @@ static class Kit
         return b;
     }
 
-    public static UIButton Button(string name, MonoBehaviour script = null, string method = "") => Button<UIButton>(name, script, method);
+    /// <summary>A button; given a panel, a change-panel button that brings it in after the method.</summary>
+    public static UIButton Button(string name, MonoBehaviour script = null, string method = "", string panel = null)
+    {
+        if (panel == null) return Button<UIButton>(name, script, method);
+        var b = Button<UIBtnChangePanel>(name, script, method);
+        b.panel = panel;
+        return b;
+    }
 
     public static UIPanelManager Panels(string name, string current, params string[] panels)
     {

@@ -1,5 +1,6 @@
-// Stand-in for the EZGUI plug-in: texts, buttons, toggle buttons and the panel manager. Nothing is
-// drawn; each control keeps its text, size and hidden state, and the host hands in the touches.
+// Stand-in for the EZGUI plug-in: texts, buttons, toggle and change-panel buttons, the panel
+// manager. Nothing is drawn; each control keeps its text, size and hidden state, and the host hands
+// in the touches.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -55,7 +56,7 @@ public class UIButton : MonoBehaviour
 
     /// <summary>A finger's event on this control, from the host: the input delegates first, then on
     /// TAP the method the scene names.</summary>
-    public void OnInput(POINTER_INFO.INPUT_EVENT evt)
+    public virtual void OnInput(POINTER_INFO.INPUT_EVENT evt)
     {
         var ptr = new POINTER_INFO { evt = evt };
         inputDelegate?.Invoke(ref ptr);
@@ -78,6 +79,19 @@ public class UIStateToggleBtn : UIButton
     public void SetToggleState(string stateName) => state = System.Array.IndexOf(states, stateName);
 
     protected override void Tapped() => state = (state + 1) % states.Length;
+}
+
+/// <summary>A button that, after the method the scene names, brings in the panel the scene gives it.</summary>
+public class UIBtnChangePanel : UIButton
+{
+    public UIPanelManager panelManager;
+    public string panel;
+
+    public override void OnInput(POINTER_INFO.INPUT_EVENT evt)
+    {
+        base.OnInput(evt);
+        if (evt == POINTER_INFO.INPUT_EVENT.TAP) panelManager.BringIn(panel);
+    }
 }
 
 public class UIPanelManager : MonoBehaviour
