@@ -1,6 +1,7 @@
 // Scene 0: the main menu and the Village game. The target's face is at z = 20, its centre 1.5 up;
 // every spawn location looks along the path of a full draw to the centre (or, in the bonus round,
-// to the apple on the character's head).
+// to the apple on the character's head). The character and the apple stand at x = 3, off every
+// line of the four rounds at the target.
 using System.Collections.Generic;
 using UnityEngine;
 using static Kit;
@@ -8,7 +9,7 @@ using static Kit;
 public static class Village
 {
     static readonly Vector3 TargetCenter = V(0, 1.5f, 20);
-    static readonly Vector3 CharacterSpawn = V(0, 0, 15);
+    static readonly Vector3 CharacterSpawn = V(3, 0, 15);
     const float AppleHeight = 1.9f, MaxPower = 40f;
 
     static readonly Vector3[] Spawns = { V(0, 1.5f, 0), V(3, 1.5f, -2), V(-3, 1.5f, -5), V(0, 1.5f, -10), V(0, 1.5f, 7) };
@@ -42,9 +43,19 @@ public static class Village
         Host.WireByName();
     }
 
+    /// <summary>The panel each change-panel button brings in, for the buttons whose handlers bring in none.</summary>
+    static readonly Dictionary<string, string> ChangesTo = new Dictionary<string, string>
+    {
+        ["startButton"] = "GameType", ["villageButton"] = "Difficulty", ["gameTypeBack"] = "MainMenu",
+        ["difficultyBack"] = "GameType", ["backButtonCastle"] = "GameType", ["backButtonHorse"] = "GameType",
+        ["normalButton"] = "GameUI", ["difficultButton"] = "GameUI", ["expertButton"] = "GameUI",
+        ["replayButton"] = "GameUI", ["completeMainMenu"] = "MainMenu",
+    };
+
     static void BuildMenu()
     {
-        Panels("panelManager", "MainMenu", "MainMenu", "Pause", "GameUI", "GameComplete", "Loading", "CastleHorseLanding");
+        Panels("panelManager", "MainMenu", "MainMenu", "Pause", "GameUI", "GameComplete", "Loading", "CastleHorseLanding",
+               "GameType", "Difficulty");
         var gameManager = Add<GameManager>("gameManager");
         Add<L>("L");
         Add<InApp>("inApp");
@@ -66,12 +77,12 @@ public static class Village
             ["moreButton"] = "MoreFromMeClicked", ["facebookButton"] = "FBClicked", ["twitterButton"] = "TwitterClicked",
             ["upgradeButton"] = "UpgradeClicked", ["scoresButton"] = "OpenFeintClicked",
         };
-        foreach (var pair in wired) Button(pair.Key, gameManager, pair.Value);
+        foreach (var pair in wired) Button(pair.Key, gameManager, pair.Value, ChangesTo.GetValueOrDefault(pair.Key));
         Button<UIStateToggleBtn>("soundButton", gameManager, "SoundClicked");
         Button<UIStateToggleBtn>("soundButtonPause", gameManager, "SoundClicked");
         foreach (string name in new[] { "startButton", "villageButton", "gameTypeBack", "backButtonCastle", "backButtonHorse",
                                         "difficultyBack", "crosshair", "drawButton", "windArrow", "star", "star2" })
-            Button(name);
+            Button(name, null, "", ChangesTo.GetValueOrDefault(name));
         foreach (string name in new[] { "castleTitle", "castleSS1Text", "castleHorseSS1Text", "removeAdsText", "castlePlusText",
                                         "horseText1", "modeText", "horseText2", "ultimateArcherText", "horsePlusText",
                                         "loadingText", "roundText", "windText", "scoreMissText", "highScoreText",

@@ -138,6 +138,7 @@ public class GameManager : MonoBehaviour
     private void OpenFeintClicked()
     {
         FlurryAndroid.logEvent("Scores Checked");
+        OnlineManager.OpenDashboard();
     }
 
     private void FBClicked()

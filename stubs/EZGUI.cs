@@ -16,11 +16,10 @@ public class SpriteText : MonoBehaviour
 {
     public string text = string.Empty;
     public float characterSize;
-    public TextAsset font;
     public bool hidden;
 
     public string Text { get => text; set => text = value; }
-    public void SetFont(TextAsset newFont, Material fontMaterial) => font = newFont;
+    public void SetFont(TextAsset newFont, Material fontMaterial) { }
     public void SetCharacterSize(float size) => characterSize = size;
     public void Hide(bool hide) => hidden = hide;
 }

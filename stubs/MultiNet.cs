@@ -1,5 +1,5 @@
 // Stand-in for the PlayPhone MultiNet leaderboard and sign-in service. No server is reached: the
-// player is signed out until Init and signed in after; scores are printed and the last one kept.
+// player is signed out until Init and signed in after; scores are printed.
 using System;
 
 namespace PlayPhone.MultiNet
@@ -7,8 +7,7 @@ namespace PlayPhone.MultiNet
     public static class MNDirect
     {
         static bool signedIn;
-        public static int gameSetId;
-        public static long lastScore = -1;
+        static int gameSetId;
 
         public static bool IsUserLoggedIn() => signedIn;
 
@@ -20,11 +19,7 @@ namespace PlayPhone.MultiNet
 
         public static void SetDefaultGameSetId(int id) => gameSetId = id;
 
-        public static void PostGameScore(long score)
-        {
-            lastScore = score;
-            Console.WriteLine($"MultiNet: score {score} posted on board {gameSetId}");
-        }
+        public static void PostGameScore(long score) => Console.WriteLine($"MultiNet: score {score} posted on board {gameSetId}");
 
         public static void ExecAppCommand(string command, string param) => Console.WriteLine($"MultiNet: {command} {param}");
     }

@@ -74,8 +74,6 @@ public abstract class GameTest : IDisposable
         return printed + Run("tap upgradeButtonHorse", "wait 0.1", scene == 1 ? "tap horseButton" : "tap castleButton") + Run(commands);
     }
 
-    protected string Output => output.ToString();
-
     protected string Run(params string[] commands)
     {
         int from = output.GetStringBuilder().Length;

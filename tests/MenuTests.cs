@@ -84,18 +84,36 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void ReplayStartsTheSameLevelAndMainMenuShowsTheLeaderboardButton()
+    public void TheMenuButtonsLeadThroughTheGameTypesAndDifficultiesAndBack()
+    {
+        Assert.Contains("panel: GameType", Start("tap startButton", "show"));
+        Assert.Contains("panel: Difficulty", Run("tap villageButton", "show"));
+        Assert.Contains("panel: GameType", Run("tap difficultyBack", "show"));
+        Assert.Contains("panel: MainMenu", Run("tap gameTypeBack", "show"));
+        Assert.Contains("panel: GameType", Run("tap startButton", "tap horseButton", "tap backButtonHorse", "show"));
+        Assert.Contains("panel: GameUI", Run("tap villageButton", "tap normalButton", "show"));
+    }
+
+    string PlayToTheEnd()
+    {
+        for (int round = 0; round < 5; round++) Run("press drawButton", "wait 0.5", "release drawButton", "wait 5");
+        return Run("show");
+    }
+
+    [Fact]
+    public void AfterAGameReplayStartsAgainAndMainMenuShowsTheLeaderboardButton()
     {
         Start("tap difficultButton");
-        Player player = (Player)UnityEngine.Object.FindObjectOfType(typeof(Player));
-        player.currentRound = 4;
-        player.RecordScore(7);
-        Assert.Equal(GameManager.GameState.AtGameComplete, GameManager.State);
+        Assert.Contains("panel: GameComplete", PlayToTheEnd());
         string replayed = Run("tap replayButton", "show");
-        Assert.Equal(1, player.currentLevel);
-        Assert.Contains("text overlayScore: 0", replayed);
-        Assert.Contains("camera firstPersonCamera", replayed);
-        Assert.Contains("MultiNet: button shown", Run("tap completeMainMenu"));
+        foreach (string line in new[] { "panel: GameUI", "text roundText: Round 1", "text overlayScore: 0", "camera firstPersonCamera" })
+            Assert.Contains(line, replayed);
+        Assert.Equal(GameManager.GameState.Playing, GameManager.State);
+        Run("wait 3"); // the last game's arrow hands back the draw button
+        Assert.Contains("panel: GameComplete", PlayToTheEnd());
+        string menu = Run("tap completeMainMenu", "show");
+        Assert.Contains("MultiNet: button shown", menu);
+        Assert.Contains("panel: MainMenu", menu);
         Assert.Equal(GameManager.GameState.AtMainMenu, GameManager.State);
     }
 
@@ -150,19 +168,20 @@ public class MenuTests : GameTest
     public void TheLeaderboardIsSetUpAtLaunchHiddenInGamesAndOpens()
     {
         Assert.Contains("MultiNet: set up, player signed in", Start());
+        string scores = Run("tap scoresButton");
+        Assert.Contains("Flurry: Scores Checked", scores);
+        Assert.Contains("MultiNet: jumpToLeaderboard 0", scores);
+        Assert.Contains("MultiNet: dashboard shown", scores);
         Assert.Contains("MultiNet: button hidden", Run("tap expertButton"));
-        OnlineManager.OpenDashboard();
-        Assert.Contains("MultiNet: dashboard shown", Output);
     }
 
     [Fact]
     public void TheLinksOpenTheirAddresses()
     {
-        string opened = Start("tap facebookButton", "tap twitterButton", "tap moreButton", "tap upgradeButton", "tap scoresButton");
+        string opened = Start("tap facebookButton", "tap twitterButton", "tap moreButton", "tap upgradeButton");
         Assert.Contains("OpenURL: http://www.facebook.com/examplestudio", opened);
         Assert.Contains("OpenURL: http://www.twitter.com/examplestudio", opened);
         Assert.Contains("OpenURL: market://search?q=pub:\"Example Developer\"", opened);
         Assert.Contains("OpenURL: http://itunes.apple.com/us/app/example-app/id000000000?mt=8&ls=1", opened);
-        Assert.Contains("Flurry: Scores Checked", opened);
     }
 }

@@ -35,6 +35,7 @@ public class VillageTests : GameTest
         Assert.Equal(Player.levels[level].spawnLocations[0].location.position.z, Player.transform.position.z);
         Assert.Equal(GameObject.Find("ArrowSpawn").transform.position.z, Nocked.transform.position.z, 3);
         Assert.Contains("text roundText: Round 1", shown);
+        Assert.Contains("panel: GameUI", shown);
         Assert.InRange(Math.Abs(((WindManager)UnityEngine.Object.FindObjectOfType(typeof(WindManager))).velocity.x), 0, maxWind);
         Assert.Equal(level == 2, shown.IndexOf("text windText: Wind: ", StringComparison.Ordinal) < 0);
         Assert.Equal(level == 2, GameObject.Find("crosshair").GetComponent<UIButton>().hidden);

@@ -55,14 +55,13 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public WrapMode wrapMode;
-        public bool isPlaying;
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
         public AnimationState this[string clipName] =>
             states.TryGetValue(clipName, out AnimationState s) ? s : states[clipName] = new AnimationState();
 
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class Material : Object

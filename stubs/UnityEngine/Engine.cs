@@ -127,7 +127,7 @@ namespace UnityEngine
 
         /// <summary>Calls a method by name, private ones too; a throw inside it is printed and play
         /// goes on. A value is passed where the method takes one.</summary>
-        public static void Call(object target, string methodName, params object[] args)
+        internal static void Call(object target, string methodName, params object[] args)
         {
             Type type = target.GetType();
             MethodInfo m = Find(type, methodName, args.Length);

@@ -60,7 +60,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static Dictionary<string, int> values;
-        static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ArcheryGame", "PlayerPrefs.txt");
+        static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "ArcheryGame", "PlayerPrefs.txt");
 
         /// <summary>The file the values are kept in; setting it reads the values from there.</summary>
         public static string path
