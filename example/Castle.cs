@@ -122,8 +122,8 @@ public static class Castle
         Add<InputManagerCastle>("inputManagerCastle");
 
         var arrow = Prefab("castleArrow");
-        arrow.AddComponent<ArrowCastle>();
-        Body(arrow, V(0.04f, 0.04f, 1f));
+        arrow.AddComponent<ArrowCastle>().arrow = Box(Obj("arrow", default, arrow.transform), V(0.04f, 0.04f, 1f)).transform;
+        arrow.AddComponent<Rigidbody>();
         Add<TrailRenderer>("trail", default, arrow.transform);
     }
 

@@ -107,7 +107,9 @@ public class CastleTests : GameTest
         Assert.Equal(hit.Sum(Value), ScoreManager.score);
         Assert.All(hit, t => Assert.NotEqual(Up, t.myState));
         Assert.Equal(2, GameObject.Find("targetParticles").GetComponent<ParticleSystem>().timesPlayed);
-        Assert.Equal((7, 5), (ScoreManager.arrowsFired, ScoreManager.arrowsHit));
+        string wall = Shoot(new Vector3(0, 0.6f, 14.75f)) + Shoot(new Vector3(0, 0.6f, 14.75f)); // the second meets the first
+        Assert.DoesNotContain("Exception", wall);
+        Assert.Equal((9, 5), (ScoreManager.arrowsFired, ScoreManager.arrowsHit));
         Run("tap replayButton", "wait 0.1");
         Assert.Equal(0, Arrows);
     }

@@ -1,8 +1,11 @@
 // Stand-in for the game engine's physics (UnityEngine): rigidbodies moved by velocity under gravity
-// and their forces, and axis-aligned box colliders (scaled, rotation ignored). A body's move is swept
-// against every other collider, so a fast arrow cannot pass through a thin target.
+// and their forces, and axis-aligned box colliders (scaled, rotation ignored). A body's colliders are
+// those on its object and on its children without a Rigidbody of their own (a compound collider): they
+// move with it, its move is swept with all of them against every other collider, so a fast arrow
+// cannot pass through a thin target, and a collision is reported to the objects of the two bodies.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -81,37 +84,41 @@ namespace UnityEngine
             touching.RemoveWhere(pair => pair.Item1.destroyed || pair.Item2.destroyed || !Overlap(pair.Item1, pair.Item2, Skin * 4));
         }
 
-        static BoxCollider BoxOf(Rigidbody body) => body.GetComponent<BoxCollider>();
+        /// <summary>The body a collider's object belongs to: its own or its nearest parent's Rigidbody.</summary>
+        static Rigidbody BodyOf(Transform t)
+        {
+            for (; t != null; t = t.parent)
+                if (t.GetComponent<Rigidbody>() is Rigidbody body) return body;
+            return null;
+        }
+
+        static GameObject Owner(Collider c) => BodyOf(c.transform)?.gameObject ?? c.gameObject;
 
         static void Move(Rigidbody body, Vector3 move)
         {
-            BoxCollider own = BoxOf(body);
             // Up to three passes: a blocked move slides along the face it met.
             for (int pass = 0; pass < 3 && move.magnitude > 1e-6f; pass++)
             {
-                if (own == null || !own.gameObject.activeInHierarchy)
-                {
-                    body.transform.position += move;
-                    return;
-                }
+                BoxCollider[] boxes = Engine.components.ToArray().OfType<BoxCollider>()
+                    .Where(b => !b.destroyed && b.gameObject.activeInHierarchy).ToArray();
                 float hitTime = 1f;
                 Vector3 normal = Vector3.zero;
-                BoxCollider hit = null;
-                var triggers = new List<(float, BoxCollider)>();
-                foreach (Component c in Engine.components.ToArray())
-                {
-                    if (!(c is BoxCollider other) || other.destroyed || other == own || !other.gameObject.activeInHierarchy) continue;
-                    if (IsPartOf(other.transform, body.transform)) continue;
-                    if (!Sweep(own, other, move, out float t, out Vector3 n) || t > hitTime) continue;
-                    if (own.isTrigger || other.isTrigger) triggers.Add((t, other));
-                    else { hitTime = t; normal = n; hit = other; }
-                }
-                triggers.Sort((a, b) => a.Item1.CompareTo(b.Item1));
-                foreach ((float t, BoxCollider other) in triggers)
-                    if (t <= hitTime && Touch(own, other))
+                BoxCollider own = null, hit = null;
+                var triggers = new List<(float, BoxCollider, BoxCollider)>();
+                foreach (BoxCollider mine in boxes.Where(b => BodyOf(b.transform) == body))
+                    foreach (BoxCollider other in boxes)
                     {
-                        Engine.SendMessage(own.gameObject, "OnTriggerEnter", other, true);
-                        Engine.SendMessage(other.gameObject, "OnTriggerEnter", own, true);
+                        if (IsPartOf(other.transform, body.transform)) continue;
+                        if (!Sweep(mine, other, move, out float t, out Vector3 n) || t > hitTime) continue;
+                        if (mine.isTrigger || other.isTrigger) triggers.Add((t, mine, other));
+                        else { hitTime = t; normal = n; own = mine; hit = other; }
+                    }
+                triggers.Sort((a, b) => a.Item1.CompareTo(b.Item1));
+                foreach ((float t, BoxCollider mine, BoxCollider other) in triggers)
+                    if (t <= hitTime && Touch(mine, other))
+                    {
+                        Engine.SendMessage(body.gameObject, "OnTriggerEnter", other, true);
+                        Engine.SendMessage(Owner(other), "OnTriggerEnter", mine, true);
                     }
                 if (hit == null)
                 {
@@ -125,9 +132,9 @@ namespace UnityEngine
                 move = rest - normal * Vector3.Dot(rest, normal);
                 if (Touch(own, hit))
                 {
-                    Engine.SendMessage(own.gameObject, "OnCollisionEnter",
+                    Engine.SendMessage(body.gameObject, "OnCollisionEnter",
                         new Collision { collider = hit, contacts = new[] { new ContactPoint { otherCollider = hit } } }, true);
-                    Engine.SendMessage(hit.gameObject, "OnCollisionEnter",
+                    Engine.SendMessage(Owner(hit), "OnCollisionEnter",
                         new Collision { collider = own, contacts = new[] { new ContactPoint { otherCollider = own } } }, true);
                 }
                 // A body that its collision made kinematic or moved elsewhere stops here.
