@@ -40,7 +40,7 @@ public static class Castle
         Panels("panelManager", "MainMenu", "MainMenu", "GameComplete");
         Add<CastleGameManager>("castleGameManager");
         var gui = Add<GUICastle>("guiCastle");
-        Add<CastleL>("castleL");
+        var castleL = Add<CastleL>("castleL");
         Add<OnlineCastle>("onlineCastle");
 
         var wired = new Dictionary<string, string>
@@ -54,9 +54,12 @@ public static class Castle
         foreach (var pair in wired) Button(pair.Key, gui, pair.Value);
         Button("drawButton");
         Button("crosshair");
-        foreach (string name in new[] { "loadingText", "timeText", "timeRemaining", "scoreText", "highScoreText", "accuracyText",
-                                        "accuracyBonusText", "scarecrowBonusText", "gameEndScoreText", "gameCompleteText" })
+        foreach (string name in new[] { "loadingText", "scoreText", "highScoreText", "accuracyText",
+                                        "accuracyBonusText", "scarecrowBonusText", "gameCompleteText" })
             Text(name);
+        // CastleL's time and end score labels are those TargetManager and CastleGameManager fill.
+        castleL.timeText = Text("timeRemaining");
+        castleL.scoreText = Text("gameEndScoreText");
     }
 
     static void BuildCameras()

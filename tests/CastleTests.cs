@@ -57,6 +57,7 @@ public class CastleTests : GameTest
         StartPaid(2, "tap normalButton", "wait 0.6");
         Assert.Single(All, t => t.active);
         Assert.Contains("text timeRemaining: Time: 41", Run("wait 2.4", "show"));
+        Assert.Equal("Time: 41", Find<CastleL>().timeText.Text);
         var set = Raised;
         Assert.Equal(3, set.Count);
         int expected = set.Sum(Value) + 50;
