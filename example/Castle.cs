@@ -4,7 +4,6 @@
 // along z; a full draw's level shot drops about half a metre over the 20 m, onto a zone's centre.
 // The scarecrow's parts stand where ScoreScarecrow leaves its arrows: torso 1.75 to 3.25 up, head 3.5,
 // arms 3.15 at 0.65 to either side.
-using System.Collections.Generic;
 using UnityEngine;
 using static Kit;
 
@@ -37,21 +36,20 @@ public static class Castle
 
     static void BuildMenu()
     {
-        Panels("panelManager", "MainMenu", "MainMenu", "GameComplete");
+        Panels("panelManager", "MainMenu", "MainMenu", "GameComplete", "GameUI", "Pause");
         Add<CastleGameManager>("castleGameManager");
         var gui = Add<GUICastle>("guiCastle");
         var castleL = Add<CastleL>("castleL");
         Add<OnlineCastle>("onlineCastle");
 
-        var wired = new Dictionary<string, string>
-        {
-            ["normalButton"] = "OnNormalClicked", ["difficultButton"] = "OnDifficultClicked",
-            ["expertButton"] = "OnRobinHoodClicked", ["pauseButton"] = "OnPauseClicked",
-            ["resumeButton"] = "OnResumeClicked", ["pauseMainMenu"] = "OnMainMenuClicked",
-            ["completeMainMenu"] = "OnMainMenuClicked", ["replayButton"] = "OnReplayClicked",
-            ["returnButton"] = "OnReturnClicked",
-        };
-        foreach (var pair in wired) Button(pair.Key, gui, pair.Value);
+        // Buttons whose methods change the screen bring in its panel after them.
+        foreach ((string name, string method, string panel) in new[] {
+                     ("normalButton", "OnNormalClicked", "GameUI"), ("difficultButton", "OnDifficultClicked", "GameUI"),
+                     ("expertButton", "OnRobinHoodClicked", "GameUI"), ("pauseButton", "OnPauseClicked", "Pause"),
+                     ("resumeButton", "OnResumeClicked", "GameUI"), ("pauseMainMenu", "OnMainMenuClicked", "MainMenu"),
+                     ("completeMainMenu", "OnMainMenuClicked", "MainMenu"), ("replayButton", "OnReplayClicked", "GameUI"),
+                     ("returnButton", "OnReturnClicked", null) })
+            Button(name, gui, method, panel);
         Button("drawButton");
         Button("crosshair");
         foreach (string name in new[] { "loadingText", "scoreText", "highScoreText", "accuracyText",

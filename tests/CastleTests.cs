@@ -47,7 +47,7 @@ public class CastleTests : GameTest
         Assert.Equal(noCrosshair, GameObject.Find("crosshair").GetComponent<UIButton>().hidden);
         Assert.Equal(new[] { 1 }, All.Where(t => t.active).Select(t => t.level).Distinct());
         Assert.True(GameObject.Find("bowMesh").GetComponent<SkinnedMeshRenderer>().enabled);
-        foreach (string line in new[] { "camera firstPersonCamera", "text scoreText: 0", "audio oneshotReference: volume 0.00, playing Theme" })
+        foreach (string line in new[] { "camera firstPersonCamera", "panel: GameUI", "text scoreText: 0", "audio oneshotReference: volume 0.00, playing Theme" })
             Assert.Contains(line, shown);
     }
 
@@ -133,6 +133,7 @@ public class CastleTests : GameTest
             Assert.Contains(line, end);
         Assert.Equal(best, PlayerPrefs.GetInt("CastleHighScore" + key));
         Assert.DoesNotContain("Exception", end);
+        Assert.Contains("panel: GameUI", Run("tap replayButton", "show"));
     }
 
     [Fact]
@@ -141,13 +142,16 @@ public class CastleTests : GameTest
         StartPaid(2, "tap difficultButton", "wait 1", "press drawButton");
         float drawn = Find<InputManagerCastle>().drawnPercentage;
         string paused = Run("tap pauseButton", "show");
+        Assert.Contains("panel: Pause", paused);
         var poses = All.Select(t => t.transform.rotation).ToList();
         string Still(string shown) => Regex.Replace(shown, "audio .*\n", ""); // the theme's fade goes on
         Assert.Equal(Still(paused), Still(Run("wait 3", "show")));
         Assert.Equal(drawn, Find<InputManagerCastle>().drawnPercentage);
         Assert.Equal(poses, All.Select(t => t.transform.rotation));
 
-        Assert.Contains("Time: 42", Run("tap resumeButton", "wait 1", "release drawButton", "show"));
+        string resumed = Run("tap resumeButton", "wait 1", "release drawButton", "show");
+        Assert.Contains("Time: 42", resumed);
+        Assert.Contains("panel: GameUI", resumed);
         Assert.Equal(1, ScoreManager.arrowsFired);
         Assert.Contains("Time: 44", Run("tap replayButton", "wait 0.1", "show"));
         Assert.Equal(0, ScoreManager.arrowsFired);
@@ -155,6 +159,7 @@ public class CastleTests : GameTest
 
         string menu = Run("tap pauseButton", "tap pauseMainMenu", "show");
         Assert.Contains("MultiNet: button shown", menu);
+        Assert.Contains("panel: MainMenu", menu);
         Assert.Contains("camera sceneCamera", menu);
         Assert.Equal(GameState.None, state);
         Assert.Contains("castleButton: Castle", Run("tap returnButton", "show"));
