@@ -39,10 +39,8 @@ public class BarrelSpawner : MonoBehaviour
             {
                 PoolManager.Pools["Barrels"].Despawn(t);
             }
+            activeBarrels.Clear();
         }
-        // The list is cleared only for this set's message, so a spawner keeps track of its own
-        // barrels through other sets' DespawnBarrels broadcasts.
-        if (spawnSet == setToDespawn) activeBarrels.Clear();
     }
 
     public void OnSpawnBarrels(int setToSpawn)
