@@ -146,11 +146,12 @@ public static class Highland
         var scenery = Add<SceneryManager>("sceneryManager");
         GameObject template = Prefab("sceneryPart");
         template.AddComponent<SceneryPart>();
+        template.transform.rotation = Quaternion.Euler(0, 180, 0);
         scenery.sceneryPrefabs = new List<Transform> { template.transform };
         foreach (float z in new[] { -500f, 0f })
         {
             var part = Add<SceneryPart>("sceneryPart", V(-256, -1, z));
-            part.transform.rotation = Quaternion.Euler(0, 180, 0);
+            part.transform.rotation = template.transform.rotation;
             scenery.activeSceneryParts.Add(part.transform);
         }
     }

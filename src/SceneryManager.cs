@@ -30,7 +30,7 @@ public class SceneryManager : MonoBehaviour {
 			
 			Transform tr = Instantiate( sceneryPrefabs[0],
 										new Vector3( -256, -1, 500 + positionZ ),
-										Quaternion.identity ) as Transform;
+										sceneryPrefabs[0].rotation ) as Transform;
 			activeSceneryParts.Add( tr );
 		}
 	}

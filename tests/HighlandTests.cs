@@ -52,7 +52,8 @@ public class HighlandTests : GameTest
         List<GameObject> scenery = Active<SceneryPart>();
         Assert.Equal(2, scenery.Count);
         Assert.Contains(scenery, p => p.transform.position.z < -170 && p.transform.position.z > -200);
-        Assert.Contains(scenery, p => p.transform.position.z > 400);
+        Transform recycled = scenery.Find(p => p.transform.position.z > 0).transform;
+        Assert.InRange(recycled.position.z, 300, 320);
 
         Run("wait 5.2");
         Assert.Single(Active<Barrel>().FindAll(b => b.transform.position.z > 200));
@@ -60,6 +61,12 @@ public class HighlandTests : GameTest
         Assert.Equal(2, Active<Barrel>().FindAll(b => b.transform.position.z > 200).Count);
         Run("wait 6.6");
         Assert.Empty(Active<Barrel>());
+
+        Run("wait 50");
+        Assert.True(recycled == null); // it streamed back past the rider and was recycled again
+        scenery = Active<SceneryPart>();
+        Assert.Equal(2, scenery.Count);
+        Assert.All(scenery, p => Assert.InRange(p.transform.position.z, -600, 400));
     }
 
     [Fact]
