@@ -1,8 +1,9 @@
-// Scene 1: Highland Run. The rider runs along z from its spawn at the origin to z = 300, the main
-// camera 2 above it looking along z. The ground's top is at y = 0; barrels (1.2 high) stand on it in
-// two sets ahead of the rider, the first one straight ahead at z = 40; the tilted spawn points face
-// the rider, so their barrels roll toward it. The launcher beside the track throws its barrels
-// across it. The scenery parts face -z, so they stream back past the rider.
+// Scene 1: Highland Run. The rider runs along z from its spawn at the origin to z = 300, its path
+// at x = 0, the main camera 2 above it looking along z. The ground's top is at y = 0; barrels (1.2
+// high) stand on it in two sets ahead of the rider, beside the path (3 to 5 off it), the first one
+// 3 to its right at z = 40; the tilted spawn points face the rider, so their barrels roll toward it
+// beside the path. The launcher beside the track throws its barrels across it. The scenery parts
+// face -z, so they stream back past the rider.
 using System.Collections.Generic;
 using UnityEngine;
 using static Kit;
@@ -100,8 +101,8 @@ public static class Highland
         Transform normal = BarrelPrefab("normalBarrel", false), exploding = BarrelPrefab("explodingBarrel", true);
         var sets = new[]
         {
-            (normal: new[] { (V(0, BarrelY, 40), Quaternion.identity), (V(5, BarrelY, 70), Tilted) }, exploding: V(-4, BarrelY, 55)),
-            (normal: new[] { (V(0, BarrelY, 110), Quaternion.identity), (V(-4, BarrelY, 160), Tilted) }, exploding: V(4, BarrelY, 135)),
+            (normal: new[] { (V(3, BarrelY, 40), Quaternion.identity), (V(5, BarrelY, 70), Tilted) }, exploding: V(-4, BarrelY, 55)),
+            (normal: new[] { (V(3, BarrelY, 110), Quaternion.identity), (V(-4, BarrelY, 160), Tilted) }, exploding: V(4, BarrelY, 135)),
         };
         for (int set = 0; set < sets.Length; set++)
         {

@@ -38,7 +38,7 @@ public class HighlandTests : GameTest
     [Fact]
     public void TheWaypointsSpawnRollTipLaunchAndDespawnTheBarrels()
     {
-        StartPaid(1, "tap normalButton", "wait 4");
+        StartPaid(1, "tap normalButton", "wait 3.1", "press drawButton", "release drawButton", "wait 0.9");
         Assert.Equal(3, Active<Barrel>().Count);
         Transform tilted = Active<Barrel>().Find(b => b.transform.eulerAngles.x > 20).transform;
         float z = tilted.position.z;
@@ -46,6 +46,7 @@ public class HighlandTests : GameTest
         Assert.Equal(z - 4, tilted.position.z, 1);
 
         Run("wait 7.5");
+        Assert.Equal(0, RidingPlayer.score); // the short draw's arrow stays loaded but breaks no barrel
         Assert.Equal(340, GameObject.Find("barrelCart").transform.eulerAngles.z, 2);
         Assert.Equal(3, Active<Barrel>().FindAll(b => b.transform.position.z > 100 && b.transform.position.z < 165).Count);
         Assert.Equal(3, Active<Barrel>().Count);
@@ -72,7 +73,7 @@ public class HighlandTests : GameTest
     [Fact]
     public void AnArrowThatStrikesABarrelScoresItsDistanceAndItsBonus()
     {
-        StartPaid(1, "tap normalButton", "wait 3.1", "press drawButton", "release drawButton");
+        StartPaid(1, "tap normalButton", "wait 3.1", "press drawButton", "release drawButton", "drag 23 0");
         Assert.Equal(0, RidingPlayer.arrowsFired);
 
         string hit = Run(Shot) + Run("wait 1", "show");
@@ -85,7 +86,7 @@ public class HighlandTests : GameTest
         Assert.Contains("text timeText: 5.", hit);
         Assert.Contains("audio bowSource: volume 1.00, last one-shot BowFire", hit);
 
-        Run("drag -24 7");
+        Run("drag -49 7");
         Run(Shot);
         Run("wait 1");
         int farther = RidingPlayer.currentBonusDistance;
@@ -108,7 +109,7 @@ public class HighlandTests : GameTest
     {
         if (stored > 0) PlayerPrefs.SetInt("RidingHighScore" + key, stored);
         PlayerPrefs.Save();
-        string printed = StartPaid(1, "tap " + button, "wait 3.1");
+        string printed = StartPaid(1, "tap " + button, "wait 3.1", "drag 23 0");
         printed += Run(Shot) + Run("wait 1", "drag 300 0") + Run(Shot);
         int score = RidingPlayer.score;
         printed += Run("wait 25", "show");
