@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A pooled barrel: it may roll down its slope, breaks once when an arrow strikes it, and goes back
-/// to the pool through DespawnBarrel.
+/// A pooled barrel: it may roll down its slope and breaks once when an arrow strikes it. A launched
+/// barrel (SetArrowMustStrike) goes back to the pool through DespawnBarrel; a barrel of a spawner's
+/// set goes back with its set.
 /// </summary>
 public class Barrel : MonoBehaviour
 {
@@ -48,9 +49,10 @@ public class Barrel : MonoBehaviour
 
     private void Update()
     {
-        if (!broken)
+        if (!broken || !arrowMustStrike)
             return;
-        // The parts are left to fall for BarrelParts.waitForDestroy seconds before the pool takes it back.
+        // A launched barrel's parts are left to fall for BarrelParts.waitForDestroy seconds before the
+        // pool takes it back.
         brokenTime += Time.deltaTime;
         if (brokenTime >= GetComponent<BarrelParts>().waitForDestroy)
         {

@@ -95,6 +95,7 @@ public class HighlandTests : GameTest
         Assert.Equal((2, 2), (RidingPlayer.arrowsFired, RidingPlayer.arrowsHit));
 
         Run("wait 7.5");
+        Assert.Equal(3, Active<Barrel>().Count); // set 0 went with its broken barrels, set 1 stands whole
         Assert.Equal(2, Active<ArrowRiding>().Count);
         Run("wait 0.5");
         Assert.Single(Active<ArrowRiding>());
