@@ -32,19 +32,20 @@ public static class Highland
 
     static void BuildUI()
     {
-        Panels("panelManager", "Menu", "Menu", "Countdown", "Overlay", "Complete", "Loading");
+        Panels("panelManager", "Menu", "Menu", "Countdown", "Overlay", "Complete", "Loading", "Pause");
         var controller = Add<GameController>("gameController");
         var gui = Add<GUIRiding>("guiRiding");
         Add<Countdown>("countdown");
         Add<OnlineRiding>("onlineRiding");
         foreach ((string name, string method) in new[] { ("normalButton", "OnStartRunNormal"),
                  ("difficultButton", "OnStartRunDifficult"), ("expertButton", "OnStartRunRobinHood") })
-            Button(name, controller, method);
-        foreach ((string name, string method) in new[] { ("pauseButton", "OnPauseClicked"), ("resumeButton", "OnResumeClicked"),
-                 ("restartButton", "OnRestartClicked"), ("restartButtonPause", "OnRestartClicked"),
-                 ("pauseMainMenu", "OnMainMenuClicked"), ("completeMainMenu", "OnMainMenuClicked"),
-                 ("replayButton", "OnRestartClicked"), ("returnButton", "OnReturnClicked") })
-            Button(name, gui, method);
+            Button(name, controller, method, "Countdown");
+        foreach ((string name, string method, string panel) in new (string, string, string)[] {
+                 ("pauseButton", "OnPauseClicked", "Pause"), ("resumeButton", "OnResumeClicked", "Overlay"),
+                 ("restartButton", "OnRestartClicked", null), ("restartButtonPause", "OnRestartClicked", null),
+                 ("pauseMainMenu", "OnMainMenuClicked", "Menu"), ("completeMainMenu", "OnMainMenuClicked", "Menu"),
+                 ("replayButton", "OnRestartClicked", null), ("returnButton", "OnReturnClicked", null) })
+            Button(name, gui, method, panel);
         Button("crosshair");
         Button("drawButton");
         foreach (string name in new[] { "countText", "overlayScore", "distanceText", "timeText", "scoreText", "highScoreText",

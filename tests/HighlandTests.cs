@@ -22,7 +22,7 @@ public class HighlandTests : GameTest
         Assert.Contains("camera mainCamera at (0.00, 2.00, 0.00)", counting);
         Assert.Contains("audio ambientSource: volume 0.00", counting);
         Assert.DoesNotContain("playing BowAndArrow", counting);
-        Assert.Contains("panel: Menu", counting);
+        Assert.Contains("panel: Countdown", counting);
         Assert.Equal(speed == 30, GameObject.Find("crosshair").GetComponent<UIButton>().hidden);
 
         string started = Run("wait 2.1", "show");
@@ -125,6 +125,7 @@ public class HighlandTests : GameTest
         Assert.Contains("panel: Complete", printed);
         Assert.DoesNotContain("playing BowAndArrow", printed);
         Assert.Contains("audio ambientSource: volume 0.20, playing Ambient", printed);
+        Assert.Contains("panel: Menu", Run("tap completeMainMenu", "show"));
     }
 
     [Fact]
@@ -134,11 +135,13 @@ public class HighlandTests : GameTest
         float z = Rider.position.z;
         string paused = Run("tap pauseButton", "wait 1", "show");
         Assert.Equal(z, Rider.position.z, 1);
+        Assert.Contains("panel: Pause", paused);
         Assert.DoesNotContain("playing BowAndArrow", paused);
 
         string resumed = Run("tap resumeButton", "wait 1", "show");
         Assert.InRange(Rider.position.z, z + 10, z + 16);
         Assert.Contains("playing BowAndArrow", resumed);
+        Assert.Contains("panel: Overlay", resumed);
 
         string restarted = Run("tap pauseButton", "tap restartButtonPause", "wait 1", "show");
         Assert.Empty(Active<Barrel>());
@@ -150,6 +153,7 @@ public class HighlandTests : GameTest
 
         string menu = Run("tap pauseMainMenu", "wait 1", "show");
         Assert.Empty(Active<Barrel>());
+        Assert.Contains("panel: Menu", menu);
         Assert.Contains("camera sceneCamera", menu);
         Assert.DoesNotContain("camera mainCamera", menu);
         Assert.Equal(0, Rider.position.z);
