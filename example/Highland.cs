@@ -1,8 +1,9 @@
-// Scene 1: Highland Run. The rider runs along z from its spawn at the origin to z = 300, the main
-// camera 2 above it looking along z. The ground's top is at y = 0; barrels (1.2 high) stand on it in
-// two sets ahead of the rider, the first one straight ahead at z = 40; the tilted spawn points face
-// the rider, so their barrels roll toward it. The launcher beside the track throws its barrels
-// across it. The scenery parts face -z, so they stream back past the rider.
+// Scene 1: Highland Run. The rider runs along z from its spawn at the origin to z = 300, its path
+// at x = 0, the main camera 2 above it looking along z. The ground's top is at y = 0; barrels (1.2
+// high) stand on it in two sets ahead of the rider, beside the path (3 to 5 off it), the first one
+// 3 to its right at z = 40; the tilted spawn points face the rider, so their barrels roll toward it
+// beside the path. The launcher beside the track throws its barrels across it. The scenery parts
+// face -z, so they stream back past the rider.
 using System.Collections.Generic;
 using UnityEngine;
 using static Kit;
@@ -31,19 +32,20 @@ public static class Highland
 
     static void BuildUI()
     {
-        Panels("panelManager", "Menu", "Menu", "Countdown", "Overlay", "Complete", "Loading");
+        Panels("panelManager", "Menu", "Menu", "Countdown", "Overlay", "Complete", "Loading", "Pause");
         var controller = Add<GameController>("gameController");
         var gui = Add<GUIRiding>("guiRiding");
         Add<Countdown>("countdown");
         Add<OnlineRiding>("onlineRiding");
         foreach ((string name, string method) in new[] { ("normalButton", "OnStartRunNormal"),
                  ("difficultButton", "OnStartRunDifficult"), ("expertButton", "OnStartRunRobinHood") })
-            Button(name, controller, method);
-        foreach ((string name, string method) in new[] { ("pauseButton", "OnPauseClicked"), ("resumeButton", "OnResumeClicked"),
-                 ("restartButton", "OnRestartClicked"), ("restartButtonPause", "OnRestartClicked"),
-                 ("pauseMainMenu", "OnMainMenuClicked"), ("completeMainMenu", "OnMainMenuClicked"),
-                 ("replayButton", "OnRestartClicked"), ("returnButton", "OnReturnClicked") })
-            Button(name, gui, method);
+            Button(name, controller, method, "Countdown");
+        foreach ((string name, string method, string panel) in new (string, string, string)[] {
+                 ("pauseButton", "OnPauseClicked", "Pause"), ("resumeButton", "OnResumeClicked", "Overlay"),
+                 ("restartButton", "OnRestartClicked", null), ("restartButtonPause", "OnRestartClicked", null),
+                 ("pauseMainMenu", "OnMainMenuClicked", "Menu"), ("completeMainMenu", "OnMainMenuClicked", "Menu"),
+                 ("replayButton", "OnRestartClicked", null), ("returnButton", "OnReturnClicked", null) })
+            Button(name, gui, method, panel);
         Button("crosshair");
         Button("drawButton");
         foreach (string name in new[] { "countText", "overlayScore", "distanceText", "timeText", "scoreText", "highScoreText",
@@ -100,8 +102,8 @@ public static class Highland
         Transform normal = BarrelPrefab("normalBarrel", false), exploding = BarrelPrefab("explodingBarrel", true);
         var sets = new[]
         {
-            (normal: new[] { (V(0, BarrelY, 40), Quaternion.identity), (V(5, BarrelY, 70), Tilted) }, exploding: V(-4, BarrelY, 55)),
-            (normal: new[] { (V(0, BarrelY, 110), Quaternion.identity), (V(-4, BarrelY, 160), Tilted) }, exploding: V(4, BarrelY, 135)),
+            (normal: new[] { (V(3, BarrelY, 40), Quaternion.identity), (V(5, BarrelY, 70), Tilted) }, exploding: V(-4, BarrelY, 55)),
+            (normal: new[] { (V(3, BarrelY, 110), Quaternion.identity), (V(-4, BarrelY, 160), Tilted) }, exploding: V(4, BarrelY, 135)),
         };
         for (int set = 0; set < sets.Length; set++)
         {
@@ -146,11 +148,12 @@ public static class Highland
         var scenery = Add<SceneryManager>("sceneryManager");
         GameObject template = Prefab("sceneryPart");
         template.AddComponent<SceneryPart>();
+        template.transform.rotation = Quaternion.Euler(0, 180, 0);
         scenery.sceneryPrefabs = new List<Transform> { template.transform };
         foreach (float z in new[] { -500f, 0f })
         {
             var part = Add<SceneryPart>("sceneryPart", V(-256, -1, z));
-            part.transform.rotation = Quaternion.Euler(0, 180, 0);
+            part.transform.rotation = template.transform.rotation;
             scenery.activeSceneryParts.Add(part.transform);
         }
     }

@@ -22,7 +22,7 @@ public class HighlandTests : GameTest
         Assert.Contains("camera mainCamera at (0.00, 2.00, 0.00)", counting);
         Assert.Contains("audio ambientSource: volume 0.00", counting);
         Assert.DoesNotContain("playing BowAndArrow", counting);
-        Assert.Contains("panel: Menu", counting);
+        Assert.Contains("panel: Countdown", counting);
         Assert.Equal(speed == 30, GameObject.Find("crosshair").GetComponent<UIButton>().hidden);
 
         string started = Run("wait 2.1", "show");
@@ -38,7 +38,7 @@ public class HighlandTests : GameTest
     [Fact]
     public void TheWaypointsSpawnRollTipLaunchAndDespawnTheBarrels()
     {
-        StartPaid(1, "tap normalButton", "wait 4");
+        StartPaid(1, "tap normalButton", "wait 3.1", "press drawButton", "release drawButton", "wait 0.9");
         Assert.Equal(3, Active<Barrel>().Count);
         Transform tilted = Active<Barrel>().Find(b => b.transform.eulerAngles.x > 20).transform;
         float z = tilted.position.z;
@@ -46,13 +46,15 @@ public class HighlandTests : GameTest
         Assert.Equal(z - 4, tilted.position.z, 1);
 
         Run("wait 7.5");
+        Assert.Equal(0, RidingPlayer.score); // the short draw's arrow stays loaded but breaks no barrel
         Assert.Equal(340, GameObject.Find("barrelCart").transform.eulerAngles.z, 2);
         Assert.Equal(3, Active<Barrel>().FindAll(b => b.transform.position.z > 100 && b.transform.position.z < 165).Count);
         Assert.Equal(3, Active<Barrel>().Count);
         List<GameObject> scenery = Active<SceneryPart>();
         Assert.Equal(2, scenery.Count);
         Assert.Contains(scenery, p => p.transform.position.z < -170 && p.transform.position.z > -200);
-        Assert.Contains(scenery, p => p.transform.position.z > 400);
+        Transform recycled = scenery.Find(p => p.transform.position.z > 0).transform;
+        Assert.InRange(recycled.position.z, 300, 320);
 
         Run("wait 5.2");
         Assert.Single(Active<Barrel>().FindAll(b => b.transform.position.z > 200));
@@ -60,12 +62,18 @@ public class HighlandTests : GameTest
         Assert.Equal(2, Active<Barrel>().FindAll(b => b.transform.position.z > 200).Count);
         Run("wait 6.6");
         Assert.Empty(Active<Barrel>());
+
+        Run("wait 50");
+        Assert.True(recycled == null); // it streamed back past the rider and was recycled again
+        scenery = Active<SceneryPart>();
+        Assert.Equal(2, scenery.Count);
+        Assert.All(scenery, p => Assert.InRange(p.transform.position.z, -600, 400));
     }
 
     [Fact]
     public void AnArrowThatStrikesABarrelScoresItsDistanceAndItsBonus()
     {
-        StartPaid(1, "tap normalButton", "wait 3.1", "press drawButton", "release drawButton");
+        StartPaid(1, "tap normalButton", "wait 3.1", "press drawButton", "release drawButton", "drag 23 0");
         Assert.Equal(0, RidingPlayer.arrowsFired);
 
         string hit = Run(Shot) + Run("wait 1", "show");
@@ -78,7 +86,7 @@ public class HighlandTests : GameTest
         Assert.Contains("text timeText: 5.", hit);
         Assert.Contains("audio bowSource: volume 1.00, last one-shot BowFire", hit);
 
-        Run("drag -24 7");
+        Run("drag -49 7");
         Run(Shot);
         Run("wait 1");
         int farther = RidingPlayer.currentBonusDistance;
@@ -87,6 +95,7 @@ public class HighlandTests : GameTest
         Assert.Equal((2, 2), (RidingPlayer.arrowsFired, RidingPlayer.arrowsHit));
 
         Run("wait 7.5");
+        Assert.Equal(3, Active<Barrel>().Count); // set 0 went with its broken barrels, set 1 stands whole
         Assert.Equal(2, Active<ArrowRiding>().Count);
         Run("wait 0.5");
         Assert.Single(Active<ArrowRiding>());
@@ -101,7 +110,7 @@ public class HighlandTests : GameTest
     {
         if (stored > 0) PlayerPrefs.SetInt("RidingHighScore" + key, stored);
         PlayerPrefs.Save();
-        string printed = StartPaid(1, "tap " + button, "wait 3.1");
+        string printed = StartPaid(1, "tap " + button, "wait 3.1", "drag 23 0");
         printed += Run(Shot) + Run("wait 1", "drag 300 0") + Run(Shot);
         int score = RidingPlayer.score;
         printed += Run("wait 25", "show");
@@ -116,6 +125,7 @@ public class HighlandTests : GameTest
         Assert.Contains("panel: Complete", printed);
         Assert.DoesNotContain("playing BowAndArrow", printed);
         Assert.Contains("audio ambientSource: volume 0.20, playing Ambient", printed);
+        Assert.Contains("panel: Menu", Run("tap completeMainMenu", "show"));
     }
 
     [Fact]
@@ -125,11 +135,13 @@ public class HighlandTests : GameTest
         float z = Rider.position.z;
         string paused = Run("tap pauseButton", "wait 1", "show");
         Assert.Equal(z, Rider.position.z, 1);
+        Assert.Contains("panel: Pause", paused);
         Assert.DoesNotContain("playing BowAndArrow", paused);
 
         string resumed = Run("tap resumeButton", "wait 1", "show");
         Assert.InRange(Rider.position.z, z + 10, z + 16);
         Assert.Contains("playing BowAndArrow", resumed);
+        Assert.Contains("panel: Overlay", resumed);
 
         string restarted = Run("tap pauseButton", "tap restartButtonPause", "wait 1", "show");
         Assert.Empty(Active<Barrel>());
@@ -141,6 +153,7 @@ public class HighlandTests : GameTest
 
         string menu = Run("tap pauseMainMenu", "wait 1", "show");
         Assert.Empty(Active<Barrel>());
+        Assert.Contains("panel: Menu", menu);
         Assert.Contains("camera sceneCamera", menu);
         Assert.DoesNotContain("camera mainCamera", menu);
         Assert.Equal(0, Rider.position.z);
