@@ -270,6 +270,7 @@ public class Arrow : MonoBehaviour {
 	/// </summary>
 	void OnDespawned()	{
 		elaspedWaitTime = 0f;
+		elapsedMissTime = 0f;
 		bonusArrow = false;
 		active = false;
 		fired = false;
