@@ -45,7 +45,7 @@ public class ArrowManager : MonoBehaviour {
 		//--Remove the useless arrows--\\
 		if( activeArrows.Count > 4 )	{
 			Transform starArrow = activeArrows.Dequeue();
-			PoolManager.Pools["Star"].Despawn(starArrow);
+			PoolManager.Pools["Arrow"].Despawn(starArrow);
 		}
 		
 		Messenger.Broadcast("ArrowSpawned");

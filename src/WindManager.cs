@@ -54,7 +54,7 @@ public class WindManager : MonoBehaviour {
 		}
 		
 		windParticles.maxEmission = maximumParticles * (xVelocity/absoluteMaximum);
-		windParticles.minEmission = maximumParticles * (xVelocity/absoluteMaximum);
+		windParticles.minEmission = minimumParticles * (xVelocity/absoluteMaximum);
 
 		// The direction is chosen 50/50 after the effects are set, so they depend on magnitude
 		// only.
