@@ -109,7 +109,7 @@ public class CastleSoundPlayer : MonoBehaviour
         if (soundOn)
         {
             SetVolume(0, currentThemeVolume);
-            oneshot.volume = 1;
+            looping.volume = 1;
         }
         else
         {
@@ -222,8 +222,11 @@ public class CastleSoundPlayer : MonoBehaviour
         else if (!s.loop)
         {
             oneshot.priority = s.priority;
-            oneshot.volume = volume;
+            if (oneshot.volume != 0)
+                oneshot.volume = volume;
             oneshot.pitch = pitch;
+
+            oneshot.PlayOneShot(s.clip);
         }
     }
 
@@ -263,9 +266,10 @@ public class CastleSoundPlayer : MonoBehaviour
         else if (!s.loop)
         {
             // Reached only for non-looping entries. A looping entry not marked source2 plays
-            // nothing.
+            // nothing. The oneshot source carries the theme; once faded to 0 it stays silent.
             oneshot.priority = s.priority;
-            oneshot.volume = volume;
+            if (oneshot.volume != 0)
+                oneshot.volume = volume;
             oneshot.pitch = pitch;
             oneshot.Play();
         }

@@ -183,7 +183,9 @@ public class SoundPlayer : MonoBehaviour
         else
         {
             player.priority = s.priority;
-            player.volume = volume;
+            // The main source carries the theme; once faded to 0 for play it stays silent.
+            if (player.volume != 0)
+                player.volume = volume;
             player.pitch = pitch;
             player.PlayOneShot(s.clip);
         }
