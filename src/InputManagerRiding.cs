@@ -44,11 +44,12 @@ public class InputManagerRiding : MonoBehaviour {
         drawing = true; 
     }
 
-    // A drag also counts as letting go, so a moving finger ends the draw.
-    if (p.evt == POINTER_INFO.INPUT_EVENT.RELEASE
+    // A drag also counts as letting go, so a moving finger ends the draw; once it has ended,
+    // further drags and releases have nothing to end.
+    if (drawing && (p.evt == POINTER_INFO.INPUT_EVENT.RELEASE
                     || p.evt == POINTER_INFO.INPUT_EVENT.RELEASE_OFF
                     || p.evt == POINTER_INFO.INPUT_EVENT.DRAG
-                    || p.evt == POINTER_INFO.INPUT_EVENT.TAP)
+                    || p.evt == POINTER_INFO.INPUT_EVENT.TAP))
     {
         drawing = false;
         drawn = 0;
