@@ -40,13 +40,14 @@ public class CastleTests : GameTest
     {
         PlayerPrefs.SetInt("GameSound", 1);
         PlayerPrefs.Save();
-        string shown = StartPaid(2, "tap " + button, "wait 3.5", "show");
+        string shown = StartPaid(2, level == GameDifficulty.Normal ? "wait 357" : "wait 0", "tap " + button, "wait 3.5", "show");
         Assert.Equal(level, difficulty);
         Assert.All(All, t => Assert.Equal(upTime, t.resetTime));
         Assert.Equal(setSize, Targets.numberOfTargetsInSet);
         Assert.Equal(noCrosshair, GameObject.Find("crosshair").GetComponent<UIButton>().hidden);
         Assert.Equal(new[] { 1 }, All.Where(t => t.active).Select(t => t.level).Distinct());
         Assert.True(GameObject.Find("bowMesh").GetComponent<SkinnedMeshRenderer>().enabled);
+        // At Normal the theme restarts at 360 s, after its fade to silence.
         foreach (string line in new[] { "camera firstPersonCamera", "panel: GameUI", "text scoreText: 0", "audio oneshotReference: volume 0.00, playing Theme" })
             Assert.Contains(line, shown);
     }

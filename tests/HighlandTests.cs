@@ -76,7 +76,7 @@ public class HighlandTests : GameTest
         StartPaid(1, "tap normalButton", "wait 3.1", "press drawButton", "release drawButton", "drag 23 0");
         Assert.Equal(0, RidingPlayer.arrowsFired);
 
-        string hit = Run(Shot) + Run("wait 1", "show");
+        string hit = Run(Shot) + Run("release drawButton", "wait 1", "show"); // a stray release loads no arrow
         int distance = RidingPlayer.currentBonusDistance;
         Assert.InRange(distance, 35, 40);
         Assert.Equal(distance, RidingPlayer.longestDistanceHit);

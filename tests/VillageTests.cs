@@ -30,7 +30,7 @@ public class VillageTests : GameTest
     [InlineData("expertButton", 2, 4f)]
     public void AGameStartsAtEachDifficulty(string button, int level, float maxWind)
     {
-        string shown = Start("tap " + button, "wait 3.5", "show");
+        string shown = Start(level == 0 ? "wait 357" : "wait 0", "tap " + button, "wait 3.5", "show");
         Assert.Equal(level, Player.currentLevel);
         Assert.Equal(Player.levels[level].spawnLocations[0].location.position.z, Player.transform.position.z);
         Assert.Equal(GameObject.Find("ArrowSpawn").transform.position.z, Nocked.transform.position.z, 3);
@@ -40,7 +40,7 @@ public class VillageTests : GameTest
         Assert.Equal(level == 2, shown.IndexOf("text windText: Wind: ", StringComparison.Ordinal) < 0);
         Assert.Equal(level == 2, GameObject.Find("crosshair").GetComponent<UIButton>().hidden);
         Assert.Contains("camera firstPersonCamera", shown);
-        Assert.Contains("audio soundPlayer: volume 0.00", shown);
+        Assert.Contains("audio soundPlayer: volume 0.00", shown); // at Normal, after the theme's restart at 360 s
     }
 
     [Fact]
@@ -122,6 +122,16 @@ public class VillageTests : GameTest
         Run(Shot);
         Run("wait 3");
         Assert.Equal(before + 10, Player.GameScore);
+
+        // The reused bonus arrow's miss timer starts afresh: a miss counts after the full 3 s.
+        Run("tap replayButton", "wait 3");
+        PlayRounds(4);
+        Run("drag 0 440");
+        Run(Shot);
+        Run("wait 2.9");
+        Assert.Equal(GameManager.GameState.Playing, GameManager.State);
+        Run("wait 0.3");
+        Assert.Equal(GameManager.GameState.AtGameComplete, GameManager.State);
     }
 
     [Fact]
