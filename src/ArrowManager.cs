@@ -44,8 +44,8 @@ public class ArrowManager : MonoBehaviour {
 		
 		//--Remove the useless arrows--\\
 		if( activeArrows.Count > 4 )	{
-			Transform starArrow = activeArrows.Dequeue();
-			PoolManager.Pools["Arrow"].Despawn(starArrow);
+			Transform oldestArrow = activeArrows.Dequeue();
+			PoolManager.Pools["Arrow"].Despawn(oldestArrow);
 		}
 		
 		Messenger.Broadcast("ArrowSpawned");

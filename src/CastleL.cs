@@ -41,11 +41,11 @@ public class CastleL : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		var myValue = Application.systemLanguage.ToString();
+		string currentLanguage = Application.systemLanguage.ToString();
 		
-		Debug.Log(myValue);
+		Debug.Log(currentLanguage);
 		
-		switch(myValue) {
+		switch(currentLanguage) {
 			case "English":
 				ChooseEnglish();
 				break;

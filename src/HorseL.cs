@@ -58,11 +58,11 @@ public class HorseL : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		var myValue = Application.systemLanguage.ToString();
+		string currentLanguage = Application.systemLanguage.ToString();
 		
-		Debug.Log(myValue);
+		Debug.Log(currentLanguage);
 		
-		switch(myValue) {
+		switch(currentLanguage) {
 			case "English":
 				ChooseEnglish();
 				break;

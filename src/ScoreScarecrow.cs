@@ -61,9 +61,9 @@ public class ScoreScarecrow : MonoBehaviour {
     void OnHitTorso()
     {
         // Torso arrows land 1.8 to 3.25 above the pivot, within ±0.25 sideways and ±0.2 in depth.
-        float temp = Random.Range(0.3f, 1.75f);
-        float temp2 = Random.Range(-0.25f, 0.25f);
-        float temp3 = Random.Range(-0.2f, 0.2f);
+        float offsetY = Random.Range(0.3f, 1.75f);
+        float offsetX = Random.Range(-0.25f, 0.25f);
+        float offsetZ = Random.Range(-0.2f, 0.2f);
         
         Transform a = (Transform)Instantiate(inactiveArrow, transform.position, Quaternion.identity);
         arrows.Add(a.gameObject);
@@ -71,9 +71,9 @@ public class ScoreScarecrow : MonoBehaviour {
         // identical.
         a.Rotate(new Vector3(Random.Range(-10f, 10f), 180, Random.Range(-6f, 6f)));
         Vector3 p = a.position;
-        p.x += temp2;
-        p.y += temp + 1.5f;
-        p.z += temp3;
+        p.x += offsetX;
+        p.y += offsetY + 1.5f;
+        p.z += offsetZ;
         a.position = p;
 
         scarecrowBonus += 5;
@@ -83,9 +83,9 @@ public class ScoreScarecrow : MonoBehaviour {
 
     void OnHitRightArm()
     {
-        float temp = Random.Range(-0.05f, 0.05f);
-        float temp2 = Random.Range(-0.35f, 0.35f);
-        float temp3 = Random.Range(-0.2f, 0.2f);
+        float offsetY = Random.Range(-0.05f, 0.05f);
+        float offsetX = Random.Range(-0.35f, 0.35f);
+        float offsetZ = Random.Range(-0.2f, 0.2f);
 
         Transform a = (Transform)Instantiate(inactiveArrow, transform.position, Quaternion.identity);
         arrows.Add(a.gameObject);
@@ -93,9 +93,9 @@ public class ScoreScarecrow : MonoBehaviour {
         Vector3 p = a.position;
         // The right arm sits 0.65 to the positive x side at 3.1 to 3.2 height. The left arm
         // mirrors it at -0.65.
-        p.x += temp2 + 0.65f;
-        p.y += temp + 3.15f;
-        p.z += temp3;
+        p.x += offsetX + 0.65f;
+        p.y += offsetY + 3.15f;
+        p.z += offsetZ;
         a.position = p;
 
         scarecrowBonus += 3;
@@ -104,17 +104,17 @@ public class ScoreScarecrow : MonoBehaviour {
 
     void OnHitLeftArm()
     {
-        float temp = Random.Range(-0.05f, 0.05f);
-        float temp2 = Random.Range(-0.35f, 0.35f);
-        float temp3 = Random.Range(-0.2f, 0.2f);
+        float offsetY = Random.Range(-0.05f, 0.05f);
+        float offsetX = Random.Range(-0.35f, 0.35f);
+        float offsetZ = Random.Range(-0.2f, 0.2f);
 
         Transform a = (Transform)Instantiate(inactiveArrow, transform.position, Quaternion.identity);
         arrows.Add(a.gameObject);
         a.Rotate(new Vector3(Random.Range(-10f, 10f), 180, Random.Range(-6f, 6f)));
         Vector3 p = a.position;
-        p.x += temp2 + -0.65f;
-        p.y += temp + 3.15f;
-        p.z += temp3;
+        p.x += offsetX + -0.65f;
+        p.y += offsetY + 3.15f;
+        p.z += offsetZ;
         a.position = p;
 
         scarecrowBonus += 3;
@@ -123,18 +123,18 @@ public class ScoreScarecrow : MonoBehaviour {
 
     void OnHitHead()
     {
-        float temp = Random.Range(-0.15f, 0.15f);
-        float temp2 = Random.Range(-0.15f, 0.15f);
-        float temp3 = Random.Range(-0.2f, 0.2f);
+        float offsetY = Random.Range(-0.15f, 0.15f);
+        float offsetX = Random.Range(-0.15f, 0.15f);
+        float offsetZ = Random.Range(-0.2f, 0.2f);
 
         Transform a = (Transform)Instantiate(inactiveArrow, transform.position, Quaternion.identity);
         arrows.Add(a.gameObject);
         a.Rotate(new Vector3(Random.Range(-10f, 10f), 180, Random.Range(-6f, 6f)));
         Vector3 p = a.position;
-        p.x += temp2;
+        p.x += offsetX;
         // Head arrows land 3.35 to 3.65 above the pivot, tighter sideways than the torso.
-        p.y += temp + 3.5f;
-        p.z += temp3;
+        p.y += offsetY + 3.5f;
+        p.z += offsetZ;
         a.position = p;
 
         scarecrowBonus += 10;

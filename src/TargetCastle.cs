@@ -50,15 +50,15 @@ public class TargetCastle : MonoBehaviour
             return;
 
         // Each size is picked with about one chance in three.
-        float temp = Random.value;
+        float sizeRoll = Random.value;
 
-        if (temp < 0.33f)
+        if (sizeRoll < 0.33f)
         {
             targetBig.SetActiveRecursively(true);
             targetMedium.SetActiveRecursively(false);
             targetSmall.SetActiveRecursively(false);
         }
-        else if(temp < 0.66f)
+        else if(sizeRoll < 0.66f)
         {
             targetBig.SetActiveRecursively(false);
             targetMedium.SetActiveRecursively(true);
