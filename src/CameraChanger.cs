@@ -87,7 +87,6 @@ public class CameraChanger : MonoBehaviour {
 		// ChangeTo clears following, so following must be set after it.
 		ChangeTo(cameraIndex);
 		Camera c = allCameras[ cameraIndex ];
-		Transform tr = c.transform;
 		
 		target = _target;
 		currentCamera = c;

@@ -45,7 +45,7 @@ public class GameManager : MonoBehaviour
         {
             // Stores the inverse of the saved setting, so the SoundClicked call below flips it
             // back to the saved value and also applies it to SoundPlayer and prefs.
-            soundOn = (PlayerPrefs.GetInt("GameSound") == 1 ? true : false) ? false : true;
+            soundOn = PlayerPrefs.GetInt("GameSound") != 1;
             SoundClicked();
         }
         else

@@ -58,7 +58,7 @@ public class WindManager : MonoBehaviour {
 
 		// The direction is chosen 50/50 after the effects are set, so they depend on magnitude
 		// only.
-		bool reverseWind = (Random.value > .5) ? true : false;
+		bool reverseWind = Random.value > .5;
 
 		if(reverseWind) {
 			xVelocity = -xVelocity;
