@@ -151,7 +151,7 @@ public class Arrow : MonoBehaviour {
 				Messenger.Broadcast("ArrowResetView");
 				startWaitTimer = false;
 				elaspedWaitTime = 0f;
-				cameraChanger.ChangeTo(0);
+				cameraChanger.ChangeTo((int) MainCamera.GameCamera);
 			}
 		}
 		

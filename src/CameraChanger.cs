@@ -28,12 +28,12 @@ public class CameraChanger : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		// All cameras start off, then camera 3 and the UI camera are enabled, so allCameras needs
-		// at least four entries.
+		// All cameras start off, then the main menu camera (index 3) and the UI camera are enabled,
+		// so allCameras needs at least four entries.
 		foreach( Camera c in allCameras )	{
 			c.enabled = false;
 		}
-		allCameras[3].enabled = true;
+		allCameras[(int) MainCamera.MainMenuCamera].enabled = true;
 		uiCamera.enabled = true;
 		
 		Messenger<float, float>.AddListener( "Drawing", new Callback<float, float>( OnDrawing ));

@@ -66,7 +66,7 @@ public class SoundPlayer : MonoBehaviour
     {
         if (soundOn)
         {
-            SetVolume(0, 0);
+            SetVolume((int) Sounds.Theme, 0);
         }
         // Recorded even while muted, so unmuting restores the right level.
         currentThemeVolume = 0;
@@ -76,7 +76,7 @@ public class SoundPlayer : MonoBehaviour
     {
         if (soundOn)
         {
-            SetVolume(0, .2f);
+            SetVolume((int) Sounds.Theme, .2f);
         }
         currentThemeVolume = .2f;
     }
@@ -86,7 +86,7 @@ public class SoundPlayer : MonoBehaviour
         soundOn = sounds;
         if (soundOn)
         {
-            SetVolume(0, currentThemeVolume);
+            SetVolume((int) Sounds.Theme, currentThemeVolume);
             characterAudio.volume = 1;
         }
         else

@@ -92,7 +92,7 @@ public class Star : MonoBehaviour {
 				Messenger.Broadcast("ArrowResetView");
 				startWaitTimer = false;
 				elaspedWaitTime = 0;
-				cameraChanger.ChangeTo(0);
+				cameraChanger.ChangeTo((int) MainCamera.GameCamera);
 			}
 		}
 
@@ -108,7 +108,7 @@ public class Star : MonoBehaviour {
 				startWaitTimer = false;
 				elaspedWaitTime = 0;
 				elapsedMissTime = 0;
-				cameraChanger.ChangeTo(0);
+				cameraChanger.ChangeTo((int) MainCamera.GameCamera);
 			}
 		}
 

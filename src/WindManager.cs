@@ -101,12 +101,12 @@ public class WindManager : MonoBehaviour {
 
 	void OnGameStart(int gameLevel) {
 		windParticles.emit = true;
-		// Only levels 0 to 2 change the cap. Any other level keeps the previous maxVelocity.
-		if (gameLevel == 0) {
+		// Only the three Village levels change the cap. Any other level keeps the previous maxVelocity.
+		if (gameLevel == (int) GamePlayLevel.Normal) {
 			maxVelocity = difficulty1Velocity;
-		} else if (gameLevel == 1) {
+		} else if (gameLevel == (int) GamePlayLevel.Hard) {
 			maxVelocity = difficulty2Velocity;
-		} else if (gameLevel == 2) {
+		} else if (gameLevel == (int) GamePlayLevel.ExtraHard) {
 			maxVelocity = difficulty3Velocity;
 		}
 	}
